@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BossManger : MonoBehaviour {
+    public GameObject[] boss;
+    private GameObject crrBoss;
+    private int idBoss;
+    // Use this for initialization
+    private void Start() {
+    }
+
+    // Update is called once per frame
+    private void Update() {
+        // Spawns when the bar reaches exactly 500; setting it to 499.8 right after keeps this from
+        // firing again next frame.
+        if (Data.gameControl.scoreBar.value == 500) {
+            SoundManager.GetInstance().StartMusic(SoundS.bosssml1);
+            // Each spawn moves to the next prefab; one more spawn than the array holds throws an
+            // index error.
+            crrBoss = Instantiate(boss[idBoss], transform.position, Quaternion.identity) as GameObject;
+            idBoss++;
+            Data.gameControl.scoreBar.value = 499.8f;
+        }
+        if (crrBoss != null) {
+            // Stays set once a boss exists; it is never cleared here.
+            Data.gameControl.isCheckBoss = true;
+        }
+	}
+}
