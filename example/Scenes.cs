@@ -74,6 +74,7 @@ public static partial class Scenes
         Shop(menu);
         menu.panelItem = Build.Obj("panelItem", canvas);
         menu.panelItem.SetActive(false);
+        Build.Button("ButtonBackItem", menu.panelItem.transform, menu.ButtonBackItem);
         Items(menu.panelItem.transform);
     }
 
