@@ -38,8 +38,8 @@ public class Attack : MonoBehaviour {
     public void KillNumber() {
         Data.killNumber++;
         Data.allKillNumber++;
-        // Raised here and left for other code to read and clear.
-        isCheckMultiKill = true;
+        // GameController.NumBerKill reads and clears it.
+        Data.isCheckMultiKill = true;
     }
 
     private void OnTriggerEnter2D(Collider2D other) {
