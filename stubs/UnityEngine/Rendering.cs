@@ -135,12 +135,15 @@ namespace UnityEngine
 
     /// <summary>
     /// Keeps the current state and how long it has played. The host fills an event table, state ->
-    /// (seconds, method), as the clips would; each event is sent once per play of its state.
+    /// (seconds, method), as the clips would; each event is sent once per play of its state. A
+    /// state may also have an exit, state -> (seconds, next state), as the controller's exit
+    /// transitions would: once it has played that long the next state starts.
     /// </summary>
     public class Animator : Behaviour
     {
         Dictionary<string, List<KeyValuePair<float, string>>> events =
             new Dictionary<string, List<KeyValuePair<float, string>>>();
+        Dictionary<string, KeyValuePair<float, string>> exits = new Dictionary<string, KeyValuePair<float, string>>();
         ulong sent;   // bit i: event i of the current state was sent in this play
 
         public string currentState { get; private set; }
@@ -153,6 +156,11 @@ namespace UnityEngine
                 events[state] = list = new List<KeyValuePair<float, string>>();
             var entry = new KeyValuePair<float, string>(seconds, method);
             if (!list.Contains(entry) && list.Count < 64) list.Add(entry);
+        }
+
+        public void AddExit(string state, float seconds, string next)
+        {
+            exits[state] = new KeyValuePair<float, string>(seconds, next);
         }
 
         /// <summary>Starts the state; the state already playing goes on undisturbed.</summary>
@@ -168,15 +176,19 @@ namespace UnityEngine
         {
             if (!enabled || currentState == null) return;
             stateTime += updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
-            if (!events.TryGetValue(currentState, out List<KeyValuePair<float, string>> list)) return;
             string state = currentState;
-            for (int i = 0; i < list.Count && state == currentState; i++)
+            if (events.TryGetValue(state, out List<KeyValuePair<float, string>> list))
             {
-                ulong bit = 1UL << i;
-                if ((sent & bit) != 0 || stateTime < list[i].Key) continue;
-                sent |= bit;
-                gameObject.SendMessage(list[i].Value);
+                for (int i = 0; i < list.Count && state == currentState; i++)
+                {
+                    ulong bit = 1UL << i;
+                    if ((sent & bit) != 0 || stateTime < list[i].Key) continue;
+                    sent |= bit;
+                    gameObject.SendMessage(list[i].Value);
+                }
             }
+            if (state == currentState && exits.TryGetValue(state, out KeyValuePair<float, string> exit) && stateTime >= exit.Key)
+                Play(exit.Value);
         }
     }
 }
