@@ -56,6 +56,14 @@ public static class Play
         Do("wait 3.1");
     }
 
+    /// <summary>From the start to the gameplay scene with hero 0, 1 or 2 chosen (saved "selectChar").</summary>
+    public static void Game(int hero, string prefs = "")
+    {
+        Menu("selectChar=" + hero + "\n" + prefs);
+        Do("click ButtonPlay\nwait 2.1");
+        Assert.Equal("NinjaSpirit", Application.loadedLevelName);
+    }
+
     public static T Find<T>(string name = null) where T : Component
     {
         return Engine.Components<T>().FirstOrDefault(c => name == null || c.name == name);
