@@ -158,8 +158,8 @@ public class Boss2Controller : MonoBehaviour {
         animBoss.skeleton.SetToSetupPose();
         animBoss.state.SetAnimation(1, "die", true);
         boxBoss.enabled = false;
-        // Shared by every Boss2 and never reset here.
-        isStatusBoss = true;
+        // The flag the enemies read and the map change resets.
+        BossController.isStatusBoss = true;
         yield return new WaitForSeconds(0.07f);
         SoundManager.GetInstance().StartMusic(SoundS.DieBoss);
         Time.timeScale = 1.0f;
