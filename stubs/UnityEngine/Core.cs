@@ -57,7 +57,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f)
         {
-            if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time + t);
+            if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Engine.time + t);
         }
 
         public static T FindObjectOfType<T>() where T : Object
