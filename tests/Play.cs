@@ -31,7 +31,7 @@ public static class Play
                 .ToDictionary(f => f, f => f.GetValue(null));
         }
         foreach (var field in initial) field.Key.SetValue(null, field.Value);
-        string file = Path.Combine(Path.GetTempPath(), "game-test.prefs");
+        string file = Path.Combine(Path.GetTempPath(), "game-test-" + Environment.ProcessId + ".prefs");
         File.WriteAllText(file, prefs);
         PlayerPrefs.path = file;
         Time.timeScale = 1;
