@@ -48,12 +48,6 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject Off(GameObject go)
-    {
-        go.SetActive(false);
-        return go;
-    }
-
     /// <summary>The sight line reaches 3 ahead at chest height; the slash, 0.27 s on, 2.5.</summary>
     static GameObject Swordsman()
     {
@@ -66,7 +60,7 @@ public static partial class Scenes
         enemy.sighEnd = Build.Obj("sighEnd", go.transform, -3, 0.8f);
         enemy.slashStart = Build.Obj("slashStart", go.transform, 0, 0.8f);
         enemy.slashEnd = Build.Obj("slashEnd", go.transform, -2.5f, 0.8f);
-        enemy.bloodEffect = Off(Build.Obj("bloodEffect", go.transform));
+        enemy.bloodEffect = Inactive("bloodEffect", go.transform);
         return go;
     }
 
@@ -81,7 +75,7 @@ public static partial class Scenes
         enemy.sighEnd = Build.Obj("sighEnd", go.transform, -3, 0.8f);
         enemy.slashStart = Build.Obj("slashStart", go.transform, 0, 0.8f);
         enemy.slashEnd = Build.Obj("slashEnd", go.transform, -2.5f, 0.8f);
-        enemy.bloodEffect = Off(Build.Obj("bloodEffect", go.transform));
+        enemy.bloodEffect = Inactive("bloodEffect", go.transform);
         return go;
     }
 
@@ -93,7 +87,7 @@ public static partial class Scenes
         enemy.boxEn3 = go.GetComponent<BoxCollider2D>();
         enemy.en3Anim = go.AddComponent<SkeletonAnimation>();
         enemy.throwEnemy = knife;
-        enemy.bloodEffect = Off(Build.Obj("bloodEffect", go.transform));
+        enemy.bloodEffect = Inactive("bloodEffect", go.transform);
         return go;
     }
 
@@ -130,7 +124,7 @@ public static partial class Scenes
         barrier.rigBarrier = go.GetComponent<Rigidbody2D>();
         barrier.box = go.GetComponent<BoxCollider2D>();
         barrier.childObj = new[] { Build.Obj("Barrel", go.transform), Build.Obj("Poison", go.transform) };
-        barrier.effSmoke = Off(Build.Obj("effSmoke", go.transform));
+        barrier.effSmoke = Inactive("effSmoke", go.transform);
         return go;
     }
 
@@ -217,7 +211,7 @@ public static partial class Scenes
         boss.heathBar = Health(go);
         boss.blackHoldIn = portal;
         boss.bulletBoss = bullet;
-        boss.bloodEffect = Off(Build.Obj("bloodEffect", go.transform));
+        boss.bloodEffect = Inactive("bloodEffect", go.transform);
         boss.effDie = Build.Obj("effDie", go.transform);
         boss.rayStart = Build.Obj("rayStart", go.transform);
         boss.rayEnd = Build.Obj("rayEnd", go.transform, -2.5f, -4);
@@ -237,7 +231,7 @@ public static partial class Scenes
         boss.blackHoldIn = portal;
         boss.bulletBoss = bullet;
         boss.fox = fox;
-        boss.bloodEffect = Off(Build.Obj("bloodEffect", go.transform));
+        boss.bloodEffect = Inactive("bloodEffect", go.transform);
         boss.effDie = Build.Obj("effDie", go.transform);
         return go;
     }

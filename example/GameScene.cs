@@ -266,6 +266,21 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>The fields the three hero scripts share.</summary>
+    static void Wire(dynamic c, GameObject go, HeroKit kit)
+    {
+        c.animCoin = kit.animCoin;
+        c.btnGame = kit.buttons;
+        c.throwBullet = kit.throwBullet;
+        c.throwChaoBullet = kit.throwChaoBullet;
+        c.specialKillAll = kit.specialKillAll;
+        c.slashesChao = SlashBox("slashesChao", go.transform);
+        c.slashesChao2 = SlashBox("slashesChao2", go.transform);
+        c.shield = ShieldBubble(go.transform);
+        c.jumpSmoke = Inactive("jumpSmoke", go.transform);
+        c.pointSpecialBullet = BulletRain(go.transform, kit);
+    }
+
     static GameObject Hero1(HeroKit kit)
     {
         GameObject go = HeroBody("Hero1");
@@ -273,17 +288,8 @@ public static partial class Scenes
         c.anim = HeroAnimator(go, "Slash", "JumpSlash");
         c.anim.AddEvent("Throw", 0.15f, "InstanceThrow");
         c.anim.AddExit("Throw", 0.4f, "Run");
-        c.animCoin = kit.animCoin;
-        c.btnGame = kit.buttons;
-        c.throwBullet = kit.throwBullet;
-        c.throwChaoBullet = kit.throwChaoBullet;
-        c.specialKillAll = kit.specialKillAll;
         c.slashes = SlashBox("slashes", go.transform);
-        c.slashesChao = SlashBox("slashesChao", go.transform);
-        c.slashesChao2 = SlashBox("slashesChao2", go.transform);
-        c.shield = ShieldBubble(go.transform);
-        c.jumpSmoke = Inactive("jumpSmoke", go.transform);
-        c.pointSpecialBullet = BulletRain(go.transform, kit);
+        Wire(c, go, kit);
         Build.Fill(c);
         return go;
     }
@@ -299,17 +305,8 @@ public static partial class Scenes
         c.anim.AddEvent("Slash", 0.1f, "EffExplosive");
         c.anim.AddEvent("ChaoSlash2", 0.1f, "Attack2");
         c.anim.AddEvent("Run", 0.1f, "CheckPont");
-        c.animCoin = kit.animCoin;
-        c.btnGame = kit.buttons;
-        c.throwBullet = kit.throwBullet;
-        c.throwChaoBullet = kit.throwChaoBullet;
-        c.specialKillAll = kit.specialKillAll;
         c.slashes = SlashBox("slashes", go.transform);
-        c.slashesChao = SlashBox("slashesChao", go.transform);
-        c.slashesChao2 = SlashBox("slashesChao2", go.transform);
-        c.shield = ShieldBubble(go.transform);
-        c.jumpSmoke = Inactive("jumpSmoke", go.transform);
-        c.pointSpecialBullet = BulletRain(go.transform, kit);
+        Wire(c, go, kit);
         c.attack2 = Inactive("attack2", go.transform);
         Trigger<PolygonCollider2D>(c.attack2, "slashesBox").points = new[]
         {
@@ -333,18 +330,9 @@ public static partial class Scenes
         CharController3 c = go.AddComponent<CharController3>();
         c.anim = HeroAnimator(go, "Slash", "Slash2", "JumpSlash", "JumpSlash2");
         c.anim.AddExit("Roll2", 3f, "Run");
-        c.animCoin = kit.animCoin;
-        c.btnGame = kit.buttons;
-        c.throwBullet = kit.throwBullet;
-        c.throwChaoBullet = kit.throwChaoBullet;
-        c.specialKillAll = kit.specialKillAll;
         c.slashes1 = SlashBox("slashes1", go.transform);
         c.slashes2 = SlashBox("slashes2", go.transform);
-        c.slashesChao = SlashBox("slashesChao", go.transform);
-        c.slashesChao2 = SlashBox("slashesChao2", go.transform);
-        c.shield = ShieldBubble(go.transform);
-        c.jumpSmoke = Inactive("jumpSmoke", go.transform);
-        c.pointSpecialBullet = BulletRain(go.transform, kit);
+        Wire(c, go, kit);
         c.throwChar3 = Inactive("throwChar3", go.transform);
         Trigger<BoxCollider2D>(c.throwChar3, "throwchao").size = new Vector2(1.5f, 1.5f);
         Build.Fill(c);
