@@ -49,6 +49,15 @@ public static partial class Scenes
     }
 
     /// <summary>The sight line reaches 3 ahead at chest height; the slash, 0.27 s on, 2.5.</summary>
+    static void Sight(dynamic enemy, Transform body)
+    {
+        enemy.sighStart = Build.Obj("sighStart", body, -0.5f, 0.8f);
+        enemy.sighEnd = Build.Obj("sighEnd", body, -3, 0.8f);
+        enemy.slashStart = Build.Obj("slashStart", body, 0, 0.8f);
+        enemy.slashEnd = Build.Obj("slashEnd", body, -2.5f, 0.8f);
+        enemy.bloodEffect = Inactive("bloodEffect", body);
+    }
+
     static GameObject Swordsman()
     {
         GameObject go = Body("Swordsman", "Enemy", 1, 2);
@@ -56,11 +65,7 @@ public static partial class Scenes
         enemy.rigEn1 = go.GetComponent<Rigidbody2D>();
         enemy.boxEn1 = go.GetComponent<BoxCollider2D>();
         enemy.en1Anim = go.AddComponent<SkeletonAnimation>();
-        enemy.sighStart = Build.Obj("sighStart", go.transform, -0.5f, 0.8f);
-        enemy.sighEnd = Build.Obj("sighEnd", go.transform, -3, 0.8f);
-        enemy.slashStart = Build.Obj("slashStart", go.transform, 0, 0.8f);
-        enemy.slashEnd = Build.Obj("slashEnd", go.transform, -2.5f, 0.8f);
-        enemy.bloodEffect = Inactive("bloodEffect", go.transform);
+        Sight(enemy, go.transform);
         return go;
     }
 
@@ -71,11 +76,7 @@ public static partial class Scenes
         enemy.rigEn2 = go.GetComponent<Rigidbody2D>();
         enemy.boxEn2 = go.GetComponent<BoxCollider2D>();
         enemy.en2Anim = go.AddComponent<SkeletonAnimation>();
-        enemy.sighStart = Build.Obj("sighStart", go.transform, -0.5f, 0.8f);
-        enemy.sighEnd = Build.Obj("sighEnd", go.transform, -3, 0.8f);
-        enemy.slashStart = Build.Obj("slashStart", go.transform, 0, 0.8f);
-        enemy.slashEnd = Build.Obj("slashEnd", go.transform, -2.5f, 0.8f);
-        enemy.bloodEffect = Inactive("bloodEffect", go.transform);
+        Sight(enemy, go.transform);
         return go;
     }
 
