@@ -8,11 +8,14 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
+    /// <summary>The gameplay scene's name, as GameController.ButtonRetry and MenuManager load it.</summary>
+    public const string Gameplay = "NinjaSpirit";
+
     public static void Register()
     {
         Engine.RegisterScene("LoadingScene", Loading);
         Engine.RegisterScene("MainMenu", MainMenu);
-        Engine.RegisterScene("NinjaSpirit", Game);
+        Engine.RegisterScene(Gameplay, Game);
     }
 
     static void Loading()

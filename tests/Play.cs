@@ -61,7 +61,7 @@ public static class Play
     {
         Menu("selectChar=" + hero + "\n" + prefs);
         Do("click ButtonPlay\nwait 2.1");
-        Assert.Equal("NinjaSpirit", Application.loadedLevelName);
+        Assert.Equal(Scenes.Gameplay, Application.loadedLevelName);
     }
 
     public static T Find<T>(string name = null) where T : Component

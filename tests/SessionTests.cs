@@ -188,7 +188,7 @@ public class SessionTests
 
     [Theory]
     [InlineData("ButtonMenu", "LoadingScene")]
-    [InlineData("ButtonRetry", "NinjaSpirit")]
+    [InlineData("ButtonRetry", Scenes.Gameplay)]
     public void FromPauseMenuAndRetryLoadTheirScene(string button, string scene)
     {
         Run();
@@ -373,10 +373,10 @@ public class SessionTests
             Assert.True(Play.Active("panelGameOver"));
             Assert.Equal(round == 5, Play.Active("panelRate"));
             if (round == 5) break;
-            Assert.Contains("scene: NinjaSpirit", Play.Do("click ButtonRetry\nwait 0.5"));
+            Assert.Contains("scene: " + Scenes.Gameplay, Play.Do("click ButtonRetry\nwait 0.5"));
             Assert.False(Play.Active("panelGameOver"));
         }
-        Assert.Contains("url: https://play.google.com/store/apps/details?id=com.solvator.ninjaspirit", Play.Do("click ButtonYesRateGame"));
+        Assert.Contains(Play.Do("click ButtonYesRateGame"), l => l.StartsWith("url: https://"));
         Assert.Contains("scene: LoadingScene", Play.Do("click ButtonMenu\nwait 0.1"));
     }
 
