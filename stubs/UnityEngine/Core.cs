@@ -239,11 +239,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return components.OfType<T>().ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -260,9 +255,7 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             activeSelf = value;
             Engine.Changed();
-            if (!Engine.IsLive(this)) return;
-            if (!wasActive && activeInHierarchy) Engine.Awaken(this);
-            if (wasActive && !activeInHierarchy) Engine.Sleep(this);
+            Engine.ActiveChanged(this, wasActive);
         }
 
         /// <summary>Calls the named method, at any access level, on every behaviour of the object.</summary>
@@ -371,7 +364,7 @@ namespace UnityEngine
                 SetParentLocal(value);
                 position = world;
                 rotation = worldRotation;
-                Engine.Reparented(gameObject, wasActive);
+                Engine.ActiveChanged(gameObject, wasActive);
             }
         }
 
@@ -381,16 +374,6 @@ namespace UnityEngine
             parentTransform = value;
             Engine.Changed();
             if (value != null) value.children.Add(this);
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public Vector3 lossyScale

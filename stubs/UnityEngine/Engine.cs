@@ -15,7 +15,7 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         public static bool quit;
         public static int frameCount;
-        internal static double time, unscaledTime;
+        internal static double time;
         static double fixedTime;
         static readonly List<GameObject> all = new List<GameObject>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -96,11 +96,6 @@ namespace UnityEngine
             return (List<T>)found;
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            return Components<MonoBehaviour>().ToList();
-        }
-
         static IEnumerable<GameObject> Tree(GameObject go, bool activeOnly)
         {
             yield return go;
@@ -149,7 +144,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reparented(GameObject go, bool wasActive)
+        /// <summary>Wakes or puts to sleep a scene object whose activation or parent changed.</summary>
+        internal static void ActiveChanged(GameObject go, bool wasActive)
         {
             if (!IsLive(go)) return;
             if (!wasActive && go.activeInHierarchy) Awaken(go);
@@ -306,9 +302,8 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * scale;
             time += FrameTime * scale;
-            unscaledTime += FrameTime;
 
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in Components<MonoBehaviour>())
             {
                 if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed)
                 {
@@ -321,7 +316,7 @@ namespace UnityEngine
             {
                 fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (MonoBehaviour mb in Behaviours())
+                foreach (MonoBehaviour mb in Components<MonoBehaviour>())
                 {
                     if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "FixedUpdate", null);
                 }
@@ -329,7 +324,7 @@ namespace UnityEngine
             }
             Time.deltaTime = FrameTime * scale;
 
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in Components<MonoBehaviour>())
             {
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "Update", null);
             }
@@ -380,8 +375,8 @@ namespace UnityEngine
         /// <summary>The app goes to the background and comes back.</summary>
         public static void ApplicationPause()
         {
-            foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", true);
-            foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", false);
+            foreach (MonoBehaviour mb in Components<MonoBehaviour>()) Call(mb, "OnApplicationPause", true);
+            foreach (MonoBehaviour mb in Components<MonoBehaviour>()) Call(mb, "OnApplicationPause", false);
         }
     }
 
@@ -395,11 +390,6 @@ namespace UnityEngine
         public static float time
         {
             get { return (float)Engine.time; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)Engine.unscaledTime; }
         }
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for the engine: vectors, rotations, colours, bounds, a seeded random source, keys and
 // the screen size, written from what the scripts in src/ use.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -12,18 +11,8 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 zero => new Vector2(0f, 0f);
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
     public struct Vector3
@@ -34,24 +23,8 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 zero => new Vector3(0f, 0f, 0f);
-        public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
-        public static Vector3 up => new Vector3(0f, 1f, 0f);
-
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-        public Vector3 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this * (1f / m) : zero;
-            }
-        }
-
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         /// <summary>t is clamped to 0..1.</summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -63,9 +36,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     /// <summary>
@@ -100,33 +70,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get
-            {
-                // Rotation matrix entries of the unit quaternion, read back in z-x-y order.
-                float sinX = -2f * (y * z - w * x);
-                float ex, ey, ez;
-                if (Math.Abs(sinX) >= 0.99999f)
-                {
-                    ex = (float)Math.Asin(Math.Sign(sinX));
-                    ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
-                }
-                else
-                {
-                    ex = (float)Math.Asin(sinX);
-                    ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-                }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
             set { this = Euler(value.x, value.y, value.z); }
-        }
-
-        static float Wrap(float degrees)
-        {
-            degrees = degrees % 360f + 0f;
-            if (degrees < 0f) degrees += 360f;
-            return degrees >= 359.9999f ? 0f : degrees;
         }
 
         /// <summary>The opposite rotation.</summary>
@@ -178,7 +122,6 @@ namespace UnityEngine
         public static Color yellow => new Color(1f, 1f, 0f);
         public static Color green => new Color(0f, 1f, 0f);
         public static Color red => new Color(1f, 0f, 0f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
     }
 
     public struct Mathf
@@ -187,24 +130,17 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(Math.PI / 180.0);
 
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-        public static float Abs(float f) => Math.Abs(f);
-        public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(a - b) <= 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
     }
 
     public struct Bounds
     {
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; }
+        public Vector3 center { get; }
+        public Vector3 size { get; }
         public Vector3 extents => size * 0.5f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
@@ -230,9 +166,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Home, Menu,
-        UpArrow, DownArrow, LeftArrow, RightArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        Escape, Home, Menu
     }
 
     public sealed class Screen

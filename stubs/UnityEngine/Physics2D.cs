@@ -97,11 +97,9 @@ namespace UnityEngine
 
     public struct RaycastHit2D
     {
-        internal RaycastHit2D(Collider2D hit, Vector2 at) { collider = hit; point = at; }
+        internal RaycastHit2D(Collider2D hit) { collider = hit; }
 
         public Collider2D collider { get; }
-        public Vector2 point { get; }
-        public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -251,7 +249,7 @@ namespace UnityEngine
                 if (Crosses(c.WorldBox(), start, end, out float t) && t < bestT)
                 {
                     bestT = t;
-                    best = new RaycastHit2D(c, new Vector2(start.x + (end.x - start.x) * t, start.y + (end.y - start.y) * t));
+                    best = new RaycastHit2D(c);
                 }
             }
             return best;

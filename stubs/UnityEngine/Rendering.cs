@@ -26,16 +26,6 @@ namespace UnityEngine
         /// <summary>A box at the object's position, as large as its world scale.</summary>
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
-        /// <summary>Whether the bounds overlap the main camera's view.</summary>
-        public bool isVisible
-        {
-            get
-            {
-                Camera cam = Camera.main;
-                return (object)cam != null && cam.Sees(bounds);
-            }
-        }
-
         /// <summary>Sends OnBecameInvisible once each time a seen renderer leaves the view.</summary>
         internal override void OnFrame()
         {
