@@ -45,17 +45,19 @@ public static class Build
         {
             if (f.GetValue(component) is UnityEngine.Object existing && existing != null) continue;
             Type t = f.FieldType;
-            object blank = null;
-            if (t == typeof(GameObject)) blank = Obj(f.Name, component.transform);
-            else if (typeof(Component).IsAssignableFrom(t)) blank = AddComponent(Obj(f.Name, component.transform), t);
-            else if (typeof(UnityEngine.Object).IsAssignableFrom(t)) blank = Activator.CreateInstance(t);
-            if (blank is UnityEngine.Object o && !(blank is Component) && !(blank is GameObject)) o.name = f.Name;
-            if (blank != null) f.SetValue(component, blank);
+            if (t == typeof(GameObject)) f.SetValue(component, Obj(f.Name, component.transform));
+            else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(component, AddComponent(Obj(f.Name, component.transform), t));
+            else if (typeof(UnityEngine.Object).IsAssignableFrom(t))
+            {
+                var blank = (UnityEngine.Object)Activator.CreateInstance(t);
+                blank.name = f.Name;
+                f.SetValue(component, blank);
+            }
         }
         return component;
     }
 
-    public static Component AddComponent(GameObject go, Type type)
+    static Component AddComponent(GameObject go, Type type)
     {
         MethodInfo add = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type);
         return (Component)add.Invoke(go, null);

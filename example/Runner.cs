@@ -70,16 +70,11 @@ public static class Runner
     }
 
     /// <summary>Presses the named button if it is active and interactable.</summary>
-    public static bool Click(string name)
+    static void Click(string name)
     {
         Button button = Engine.Components<Button>().FirstOrDefault(b => b.name == name && b.interactable);
-        if (button == null)
-        {
-            Engine.Print("no button: " + name);
-            return false;
-        }
-        button.onClick.Invoke();
-        return true;
+        if (button == null) Engine.Print("no button: " + name);
+        else button.onClick.Invoke();
     }
 
     static string F(float v)

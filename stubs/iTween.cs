@@ -27,7 +27,6 @@ public class iTween : MonoBehaviour
     /// <summary>Shakes the target's rotation; a shake already running there restarts with the new values.</summary>
     public static void ShakeRotation(GameObject target, Hashtable args)
     {
-        if (target == null) return;
         iTween shake = target.GetComponent<iTween>();
         if (shake == null || !shake.enabled)
         {
@@ -43,7 +42,7 @@ public class iTween : MonoBehaviour
 
     static float Number(Hashtable args, string key)
     {
-        return args != null && args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0f;
+        return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0f;
     }
 
     void Update()

@@ -23,8 +23,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Engine.Print("ads: " + placementId);
-            if (showOptions != null && showOptions.resultCallback != null)
-                showOptions.resultCallback(ShowResult.Finished);
+            showOptions.resultCallback(ShowResult.Finished);
         }
     }
 
