@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,38 +7,24 @@ using Xunit;
 /// <summary>Gameplay, enemy side: jobs J14-J19, with the rules beneath them.</summary>
 public class EnemyTests
 {
-    static GameObject[] spawnable;
-    static EnemyManager spawner;
-
-    /// <summary>Hero 1 runs, the spawner off and its first spawn gone; tests place their own enemies.</summary>
+    /// <summary>Hero 1 runs, nothing spawned but what the test puts there.</summary>
     static Transform Run()
     {
         Play.Game(0);
-        spawner = Play.Find<EnemyManager>();
-        spawnable = spawner.SpawnObjects;
-        spawner.gameObject.SetActive(false);
-        foreach (GameObject p in spawnable)
-            foreach (Transform t in Engine.Components<Transform>().Where(t => t.name == p.name + "(Clone)").ToList())
-                Object.Destroy(t.gameObject);
-        Random.InitState(1);
-        Play.Do("wait 0.1");
-        return Play.Find<Transform>("Hero1");
+        return Play.Quiet(0);
     }
-
-    static GameObject Put(GameObject prefab, float x, float y = -2.8f) =>
-        (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
 
     /// <summary>The spawner's prefab with that script, on the road at x.</summary>
     static GameObject Put<T>(float x, float y = -2.8f) where T : Component =>
-        Put(spawnable.First(p => p.GetComponent<T>() != null), x, y);
+        Play.Put(Play.Spawnable.First(p => p.GetComponent<T>() != null), x, y);
 
     static GameObject Knife(float x, float y) =>
-        Put(spawnable.Select(p => p.GetComponent<EnemySP3>()).First(e => e != null).throwEnemy, x, y);
+        Play.Put(Play.Spawnable.Select(p => p.GetComponent<EnemySP3>()).First(e => e != null).throwEnemy, x, y);
 
     /// <summary>One of the hero's thrown blades, put right on the target.</summary>
-    static void Blade(Transform target) => Put(Data.player.throwBullet, target.position.x, target.position.y + 1);
+    static void Blade(Transform target) => Play.Put(Data.player.throwBullet, target.position.x, target.position.y + 1);
 
-    static GameObject Boss(int i) => Put(Play.Find<BossManger>().boss[i], 6, 1);
+    static GameObject Boss(int i) => Play.Put(Play.Find<BossManger>().boss[i], 6, 1);
     static Slider Health(GameObject b) => b.GetComponent<BossController>()?.heathBar ?? b.GetComponent<Boss2Controller>().heathBar;
 
     /// <summary>That boss, one blade from death, gets the blade.</summary>
@@ -51,28 +36,18 @@ public class EnemyTests
         return boss;
     }
 
-    static GameObject Portal() => Put(Play.Find<BossManger>().boss[0].GetComponent<BossController>().blackHoldIn, 0, 0);
+    static GameObject Portal() => Play.Put(Play.Find<BossManger>().boss[0].GetComponent<BossController>().blackHoldIn, 0, 0);
 
     static void Shield(Transform hero)
     {
-        Put(Play.Find<ShieldHeartManager>().typeObj.First(p => p.GetComponent<ShieldType>() != null), hero.position.x, hero.position.y);
+        Play.Put(Play.Find<ShieldHeartManager>().typeObj.First(p => p.GetComponent<ShieldType>() != null), hero.position.x, hero.position.y);
         Play.Do("wait 0.6");
         Assert.True(Play.Active("shield"));
     }
 
-    static void Transfigure()
-    {
-        Data.transFigure.transFigreImage.fillAmount = 0.0004f;
-        Play.Do("wait 0.05\nclick Transfigure\nwait 0.6");
-        Assert.True(Data.isUpChao);
-    }
-
-    static float Fill(string image) => Play.Find<Image>(image).fillAmount;
     static float Bar => Play.Find<Slider>("scoreBar").value;
     static string Anim(GameObject go, int track) =>
         go.GetComponent<Spine.Unity.SkeletonAnimation>().state.GetCurrent(track)?.animationName;
-    static string Wait(double seconds) => "wait " + seconds.ToString(CultureInfo.InvariantCulture);
-    static string Frames(int n) => Wait(n / 60.0);
     static readonly string[] skills = { "Slash", "Throw", "Special", "Transfigure" };
     static bool Locked => skills.All(s => !Play.Find<Button>(s).interactable);
 
@@ -120,7 +95,7 @@ public class EnemyTests
     {
         Run();
         int kiemsy = Data.allKillKiemsy, amsat = Data.allKillAmsat, all = Data.allKillNumber;
-        GameObject enemy = Put(spawnable.First(p => p.name == name), -1.5f);
+        GameObject enemy = Play.Put(Play.Spawnable.First(p => p.name == name), -1.5f);
         float score = Data.score;
         Play.Do("click Slash\nwait 0.2");
         Assert.InRange(Data.score - score, points, points + 2);
@@ -141,7 +116,7 @@ public class EnemyTests
         Run();
         float x = when == "off screen" ? -14.6f : 8;
         GameObject[] enemies = { Put<EnemySP1>(x), Put<EnemySP2>(x), Put<EnemySP3>(x) };
-        Play.Do(Frames(1));
+        Play.Do(Play.Frames(1));
         Assert.True(enemies.All(e => e != null));
         if (when == "game over") HearBar.heartBar.vitalityBar.fillAmount = 0;
         if (when == "boss phase") KillBoss(0);
@@ -161,7 +136,7 @@ public class EnemyTests
         Run();
         Data.player.isCheckShield = true;   // nothing harms the hero while we count
         GameController.gCtr.idMap = map;
-        spawner.gameObject.SetActive(true);
+        Play.Spawner.gameObject.SetActive(true);
         var seen = new HashSet<GameObject>();
         var used = new HashSet<int>();
         var times = new List<float>();   // of each spawn
@@ -169,7 +144,7 @@ public class EnemyTests
         {
             foreach (Transform t in Engine.Components<Transform>())
             {
-                int slot = System.Array.FindIndex(spawnable, p => t.name == p.name + "(Clone)");
+                int slot = System.Array.FindIndex(Play.Spawnable, p => t.name == p.name + "(Clone)");
                 if (slot >= 0 && seen.Add(t.gameObject)) { used.Add(slot); times.Add(f / 60f); }
             }
             Engine.Step();
@@ -213,9 +188,9 @@ public class EnemyTests
     {
         Run();
         Kill();
-        Play.Do(Frames(frames));
+        Play.Do(Play.Frames(frames));
         Kill();
-        Play.Do(Frames(2));
+        Play.Do(Play.Frames(2));
         Assert.Equal(name, Play.Text("txtNameKill"));
         Assert.Equal(name != "", Play.Lines.Contains("sound: DoubleKill"));
     }
@@ -228,7 +203,7 @@ public class EnemyTests
         Put<BarrierController>(hero.position.x + 2.3f);
         List<string> said = Play.Do("click Slash\nwait 1");
         Assert.Contains("sound: explosion", said);
-        Assert.Equal(1f, Fill("vitalityBar"));
+        Assert.Equal(1f, Play.Fill("vitalityBar"));
         Put<BarrierPoison>(hero.position.x + 3);
         Play.Do("wait 0.5");
         Assert.Contains("no button: Throw", Play.Do("click Throw"));
@@ -246,7 +221,7 @@ public class EnemyTests
         if (shielded) Shield(hero);
         Put<BarrierController>(hero.position.x + 3);
         Play.Do("wait 0.6");
-        Assert.Equal(shielded ? 1f : 0f, Fill("vitalityBar"));
+        Assert.Equal(shielded ? 1f : 0f, Play.Fill("vitalityBar"));
         Assert.Equal(!shielded, Play.Active("panelSaveMe"));
     }
 
@@ -264,7 +239,7 @@ public class EnemyTests
         Assert.Equal(seconds > 0, Locked);
         Assert.Equal(seconds > 0, Play.Active("effPoison"));
         if (seconds == 0) return;
-        Play.Do(Wait(seconds - 0.6));
+        Play.Do(Play.Wait(seconds - 0.6));
         Assert.True(Locked);
         Play.Do("wait 0.6");
         Assert.True(skills.All(s => Play.Find<Button>(s).interactable));
@@ -277,7 +252,7 @@ public class EnemyTests
         Transform hero = Run();
         GameObject roof = Put<RoofControl>(hero.position.x + 3, 0);   // its top at -1, over the hero's head
         BoxCollider2D box = roof.GetComponent<BoxCollider2D>();
-        Play.Do(Frames(2));
+        Play.Do(Play.Frames(2));
         Assert.True(box.isTrigger);
         Play.Do("hold space 0.3");
         float top = hero.position.y;
@@ -295,13 +270,13 @@ public class EnemyTests
     {
         Transform hero = Run();
         Put<EnemySP1>(hero.position.x + 8);
-        Assert.True(Until(() => Fill("vitalityBar") < 1, 1.5));
-        Assert.Equal(0.9f, Fill("vitalityBar"), 3);
-        Play.Do(Frames(2));
+        Assert.True(Until(() => Play.Fill("vitalityBar") < 1, 1.5));
+        Assert.Equal(0.9f, Play.Fill("vitalityBar"), 3);
+        Play.Do(Play.Frames(2));
         Assert.True(Play.Active("hitPanel"));
         Play.Do("wait 0.5");
         Assert.False(Play.Active("hitPanel"));
-        Assert.Equal(0.9f, Fill("vitalityBar"), 3);   // one swing, one hit
+        Assert.Equal(0.9f, Play.Fill("vitalityBar"), 3);   // one swing, one hit
     }
 
     [Theory]
@@ -316,7 +291,7 @@ public class EnemyTests
     {
         Transform hero = Run();
         if (state == "shielded") Shield(hero);
-        else if (state != "") Transfigure();
+        else if (state != "") Play.Transfigure();
         if (state == "special")   // the special's refill: its gauge part full, the flag on
         {
             Data.isSpecialSkill = true;
@@ -327,7 +302,7 @@ public class EnemyTests
         else Put<EnemySP1>(p.x + 4);
         bool flashed = false;
         for (int i = 0; i < 60; i++) { Engine.Step(); flashed |= Play.Active("hitPanel"); }
-        Assert.Equal(1 - loss, Fill("vitalityBar"), 3);
+        Assert.Equal(1 - loss, Play.Fill("vitalityBar"), 3);
         Assert.Equal(loss > 0, flashed);
     }
 
@@ -341,15 +316,15 @@ public class EnemyTests
         Transform hero = Run();
         if (weapon == "shield") Shield(hero);
         else if (weapon == "slashes") Play.Do("click Slash");
-        else if (weapon == "ThrowChao(Clone)") { Transfigure(); Play.Do("click Throw"); }
-        else Put(Data.gameControl.specialKillAll, hero.position.x, hero.position.y);
+        else if (weapon == "ThrowChao(Clone)") { Play.Transfigure(); Play.Do("click Throw"); }
+        else Play.Put(Data.gameControl.specialKillAll, hero.position.x, hero.position.y);
         Assert.True(Until(() => Play.Active(weapon), 0.5));
         Vector3 w = Play.Find<Transform>(weapon).position;
         Knife(w.x + 1.2f, w.y);
         List<string> said = Play.Do("wait 1.1");
         Assert.Contains("sound: HitWeaponThrow", said);
         Assert.False(Play.Active("Knife(Clone)"));
-        Assert.Equal(1f, Fill("vitalityBar"));
+        Assert.Equal(1f, Play.Fill("vitalityBar"));
     }
 
     static GameObject Find(string name) => Play.Find<Transform>(name)?.gameObject;
@@ -380,7 +355,7 @@ public class EnemyTests
         Assert.InRange(JumpThrows(() => health.value == 0), 1, 3);
         Assert.True(Data.score - score >= 5000);
         Assert.True(Until(() => Play.Active("Portal(Clone)"), 5));
-        Play.Do(Frames(2));
+        Play.Do(Play.Frames(2));
         Assert.True(boss == null);
         Assert.True(Play.Active("panelKillBoss"));
         Assert.Equal(1, PlayerPrefs.GetInt("AllKillBoss1"));
@@ -393,14 +368,14 @@ public class EnemyTests
         for (int i = 1; i <= 3; i++)
         {
             Play.Find<Slider>("scoreBar").value = 499.75f;
-            Play.Do(Frames(2));   // 499.95: not yet
+            Play.Do(Play.Frames(2));   // 499.95: not yet
             Assert.Null(Find("Boss" + i + "(Clone)"));
             Assert.True(Until(() => Find("Boss" + i + "(Clone)") != null, 0.1));   // 500, the slider's max
             Assert.Equal(499.8f, Bar);
             Play.Do("wait 2");
             Assert.Equal(499.8f, Bar);
             Object.Destroy(Find("Boss" + i + "(Clone)"));
-            Play.Do(Frames(2));
+            Play.Do(Play.Frames(2));
             Data.gameControl.isCheckBoss = false;   // as the next map's exit leaves it
         }
     }
@@ -446,13 +421,13 @@ public class EnemyTests
         KillBoss(0);
         Play.Do("wait 0.1");
         GameObject[] enemies = { Put<EnemySP1>(8), Put<EnemySP3>(8) };
-        GameObject[] rest = { Put<BarrierController>(30), Put<BarrierPoison>(30), Put(Play.Find<CoinManager>().coin[0], 30, 0) };
-        Play.Do(Frames(2));
+        GameObject[] rest = { Put<BarrierController>(30), Put<BarrierPoison>(30), Play.Put(Play.Find<CoinManager>().coin[0], 30, 0) };
+        Play.Do(Play.Frames(2));
         Assert.True(enemies.All(e => e == null));
         Play.Do("wait 3");
         Assert.True(rest.All(e => e != null));
         Assert.True(Until(() => Data.isKillBoss, 2));
-        Play.Do(Frames(3));
+        Play.Do(Play.Frames(3));
         Assert.True(rest.All(e => e == null));
         Assert.Empty(Engine.Components<CoinType>());
     }
@@ -509,7 +484,7 @@ public class EnemyTests
         Assert.True(Until(() => GameController.gCtr.idMap == map + 1, 1));
         Assert.False(Play.Active("ControlSkill") || Play.Active("ButtonPause") || Play.Active("scoreBar"));
         Assert.Equal("OffUI2", CanvasState);
-        Play.Do(Frames(2));
+        Play.Do(Play.Frames(2));
         foreach (string r in new[] { "Road", "Road2", "Road3" }) Assert.Equal(r == road, Play.Active(r));
         Assert.True(Play.Active("CoinNextMap(Clone)"));
     }
@@ -532,7 +507,7 @@ public class EnemyTests
         Play.Do("wait 0.2");
         Assert.False(Data.isKillBoss || BossController.isStatusBoss || Data.gameControl.isCheckBoss);
         Assert.InRange(Bar, 0, 1);
-        Play.Do(Frames(2));
+        Play.Do(Play.Frames(2));
         Assert.False(Play.Active("CoinNextMap(Clone)"));
     }
 }

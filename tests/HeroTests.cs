@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,64 +7,31 @@ using Xunit;
 /// <summary>Gameplay, hero side: jobs J7-J13 and J24, with the rules beneath them.</summary>
 public class HeroTests
 {
-    static GameObject[] spawnable;
-
-    /// <summary>
-    /// The game with that hero. The enemy spawner is switched off and its first spawn removed, so
-    /// no enemy or barrier disturbs the job under test; tests place their own enemies.
-    /// </summary>
+    /// <summary>The game with that hero, nothing spawned but what the test puts there.</summary>
     static Transform Run(int hero)
     {
         Play.Game(hero);
-        return Quiet(hero);
-    }
-
-    static Transform Quiet(int hero)
-    {
-        EnemyManager spawner = Play.Find<EnemyManager>();
-        spawnable = spawner.SpawnObjects;
-        spawner.gameObject.SetActive(false);
-        foreach (GameObject p in spawnable)
-            foreach (Transform t in Engine.Components<Transform>().Where(t => t.name == p.name + "(Clone)").ToList())
-                Object.Destroy(t.gameObject);
-        Play.Do("wait 0.1");
-        return Play.Find<Transform>("Hero" + (hero + 1));
-    }
-
-    static GameObject Put(GameObject prefab, float x, float y)
-    {
-        return (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+        return Play.Quiet(hero);
     }
 
     /// <summary>A swordsman standing on the road at x, walking at the hero.</summary>
-    static GameObject Enemy(float x) => Put(spawnable.First(p => p.GetComponent<EnemySP1>() != null), x, -2.8f);
+    static GameObject Enemy(float x) => Play.Put(Play.Spawnable.First(p => p.GetComponent<EnemySP1>() != null), x, -2.8f);
 
     /// <summary>A thrower's knife at x, level with the hero; it aims at the hero.</summary>
-    static void Knife(float x) => Put(spawnable.Select(p => p.GetComponent<EnemySP3>()).First(e => e != null).throwEnemy, x, -1.8f);
+    static void Knife(float x) => Play.Put(Play.Spawnable.Select(p => p.GetComponent<EnemySP3>()).First(e => e != null).throwEnemy, x, -1.8f);
 
     static void Pickup<T>(Transform hero) where T : Component =>
-        Put(Play.Find<ShieldHeartManager>().typeObj.First(p => p.GetComponent<T>() != null), hero.position.x, hero.position.y);
+        Play.Put(Play.Find<ShieldHeartManager>().typeObj.First(p => p.GetComponent<T>() != null), hero.position.x, hero.position.y);
 
     /// <summary>A flat row of 8 coins, the first at x.</summary>
-    static void Coins(float x, float y) => Put(Play.Find<CoinManager>().coin[0], x, y);
+    static void Coins(float x, float y) => Play.Put(Play.Find<CoinManager>().coin[0], x, y);
 
     static void NoCoinPatterns()
     {
         foreach (CoinType c in Engine.Components<CoinType>().ToList()) Object.Destroy(c.gameObject);
     }
 
-    static float Fill(string image) => Play.Find<Image>(image).fillAmount;
     static string State(Transform hero) => hero.GetComponent<Animator>().currentState;
-    static string Wait(double seconds) => "wait " + seconds.ToString(CultureInfo.InvariantCulture);
-    static string Frames(int n) => Wait(n / 60.0);
-
-    /// <summary>The transform gauge one step from empty; its own step empties it, then the button.</summary>
-    static void Transfigure()
-    {
-        Data.transFigure.transFigreImage.fillAmount = 0.0004f;
-        Play.Do("wait 0.05\nclick Transfigure\nwait 0.6");
-        Assert.True(Data.isUpChao);
-    }
 
     // J7
     [Theory]
@@ -79,7 +45,7 @@ public class HeroTests
         Data.score = 999;
         Data.jumpForce = 0;
         Play.Do("click ButtonPlay\nwait 2.1");
-        Transform body = Quiet(hero);
+        Transform body = Play.Quiet(hero);
         for (int i = 0; i < 3; i++) Assert.Equal(i == hero, Play.Active("Hero" + (i + 1)));
         Play.Do("wait 0.5");
         Assert.Equal("Run", State(body));
@@ -113,7 +79,7 @@ public class HeroTests
         for (int i = 0; i < 90; i++)
         {
             top = Mathf.Max(top, hero.position.y);
-            Play.Do(Frames(1));
+            Play.Do(Play.Frames(1));
         }
         Assert.Equal(ground, hero.position.y, 2);
         return top - ground;
@@ -137,7 +103,7 @@ public class HeroTests
         Assert.True(Play.Active("jumpSmoke"));
         Assert.DoesNotContain("sound: Jump", Play.Do("key space"));   // only one air jump
         float top = y;
-        for (int i = 0; i < 20; i++) { Play.Do(Frames(1)); top = Mathf.Max(top, body.position.y); }
+        for (int i = 0; i < 20; i++) { Play.Do(Play.Frames(1)); top = Mathf.Max(top, body.position.y); }
         Assert.True(top - y > 1, "the air jump lifts the hero again");
         Play.Do("wait 1.5");
         Assert.Equal(-1.8f, body.position.y, 2);
@@ -168,7 +134,7 @@ public class HeroTests
     public void Hero2TransformedSlashCanBlastTheGroundAhead()
     {
         Run(1);
-        Transfigure();
+        Play.Transfigure();
         List<string> said = null;
         for (int i = 0; i < 12; i++)   // the transformed slash picks one of two at random
         {
@@ -198,12 +164,12 @@ public class HeroTests
     {
         Run(hero);
         PanelItem.isItem2 = item2;
-        if (transformed) Transfigure();
+        if (transformed) Play.Transfigure();
         string image = skill.ToLower() + "Image";
-        Play.Do("click " + skill + "\n" + Frames(1));
-        float before = Fill(image);
-        Play.Do(Frames(10));
-        Assert.Equal(10 * perFrame, before - Fill(image), 4);
+        Play.Do("click " + skill + "\n" + Play.Frames(1));
+        float before = Play.Fill(image);
+        Play.Do(Play.Frames(10));
+        Assert.Equal(10 * perFrame, before - Play.Fill(image), 4);
     }
 
     [Theory]
@@ -213,9 +179,9 @@ public class HeroTests
     {
         Run(0);
         PanelItem.isItem2 = item2;
-        float before = Fill("transFigreImage");
+        float before = Play.Fill("transFigreImage");
         Play.Do("wait 1");
-        Assert.InRange((before - Fill("transFigreImage")) / perStep, 49.5f, 50.5f);   // 50 steps
+        Assert.InRange((before - Play.Fill("transFigreImage")) / perStep, 49.5f, 50.5f);   // 50 steps
     }
 
     // J10
@@ -230,7 +196,7 @@ public class HeroTests
         Transform blade = Play.Find<Transform>("Throw(Clone)");
         float x = blade.position.x;
         Assert.InRange(x - body.position.x, 1.5f, 2.5f);   // released 1.5 ahead
-        Play.Do(Frames(6));
+        Play.Do(Play.Frames(6));
         Assert.InRange(blade.position.x - x, 0.8f, 1.2f);   // 10 a second
         List<string> said = Play.Do("wait 0.3");
         Assert.Contains("sound: Hitted", said);
@@ -265,7 +231,7 @@ public class HeroTests
         Data.transFigure.transFigreImage.fillAmount = 0.0004f;
         Assert.DoesNotContain("sound: UpChao", Play.Do("click Transfigure"));   // not exactly 0
         Play.Do("wait 0.05");
-        Assert.Equal(0f, Fill("transFigreImage"));
+        Assert.Equal(0f, Play.Fill("transFigreImage"));
         Assert.Contains("sound: UpChao", Play.Do("click Transfigure\nwait 0.2"));
         Assert.Equal(0.001f, Time.timeScale);
         Assert.Equal("HoaChao", State(body));
@@ -275,17 +241,17 @@ public class HeroTests
         Assert.Equal("ChaoRun", State(body));
         Knife(body.position.x + 3);
         Play.Do("wait 0.3");
-        Assert.Equal(0.95f, Fill("vitalityBar"), 3);
+        Assert.Equal(0.95f, Play.Fill("vitalityBar"), 3);
 
         Data.transFigure.transFigreImage.fillAmount = 0.99f;   // refills 0.0008 a step
         Play.Do("wait 0.1");
         Assert.Equal("ChaoRun", State(body));
         Play.Do("wait 0.2");
         Assert.Equal("TutChao", State(body));   // reached exactly 1
-        Assert.Equal(1f, Fill("specialImage"));
+        Assert.Equal(1f, Play.Fill("specialImage"));
         Knife(body.position.x + 3);
         Play.Do("wait 0.3");
-        Assert.Equal(0.85f, Fill("vitalityBar"), 3);
+        Assert.Equal(0.85f, Play.Fill("vitalityBar"), 3);
     }
 
     // J12
@@ -296,7 +262,7 @@ public class HeroTests
     public void SpecialFreezesRisesRainsBulletsKillsAllAndRefillsItsGauge(int hero)
     {
         Transform body = Run(hero);
-        Transfigure();
+        Play.Transfigure();
         Assert.Contains("sound: DieBoss", Play.Do("click Special\nwait 0.5"));
         Assert.Equal(0.0005f, Time.timeScale);
         List<string> said = Play.Do("wait 1.5");
@@ -311,9 +277,9 @@ public class HeroTests
         Play.Do("wait 0.5");
         Assert.Equal(1, Data.killNumber);
         Assert.Equal(-1.8f, body.position.y, 1);
-        Assert.InRange(Fill("specialImage"), 0.4f, 0.9f);
+        Assert.InRange(Play.Fill("specialImage"), 0.4f, 0.9f);
         Play.Do("wait 6");
-        Assert.Equal(1f, Fill("specialImage"));
+        Assert.Equal(1f, Play.Fill("specialImage"));
         Assert.DoesNotContain("sound: DieBoss", Play.Do("click Special"));
     }
 
@@ -324,7 +290,7 @@ public class HeroTests
     public void SpecialStartsOnlyWithItsGaugeEmptyAndTheHeroNearHome(float x, float gauge, bool starts)
     {
         Transform body = Run(0);
-        Transfigure();
+        Play.Transfigure();
         body.position = new Vector3(x, body.position.y, 0);
         Data.special.specialImage.fillAmount = gauge;
         Assert.Equal(starts, Play.Do("click Special").Contains("sound: DieBoss"));
@@ -380,7 +346,7 @@ public class HeroTests
         HearBar.heartBar.vitalityBar.fillAmount = 0.5f;
         Pickup<HeartType>(body);
         Assert.Contains("sound: Coin", Play.Do("wait 0.1"));
-        Assert.Equal(0.6f, Fill("vitalityBar"), 3);
+        Assert.Equal(0.6f, Play.Fill("vitalityBar"), 3);
         Assert.False(Play.Active("Heart(Clone)"));
 
         Pickup<ShieldType>(body);
@@ -388,7 +354,7 @@ public class HeroTests
         Assert.True(Play.Active("shield"));
         Knife(body.position.x + 5);
         Assert.Contains("sound: HitWeaponThrow", Play.Do("wait 0.5"));
-        Assert.Equal(0.6f, Fill("vitalityBar"), 3);
+        Assert.Equal(0.6f, Play.Fill("vitalityBar"), 3);
 
         Pickup<MagnetType>(body);
         Play.Do("wait 0.5");
@@ -411,7 +377,7 @@ public class HeroTests
         PanelItem.isItem5 = item5;
         if (bubble == "shield") Pickup<ShieldType>(body);
         else Pickup<MagnetType>(body);
-        Play.Do(Wait(0.3 + seconds - 0.2));
+        Play.Do(Play.Wait(0.3 + seconds - 0.2));
         Assert.InRange(Play.Find<Transform>(bubble).localScale.x, 0.2f, 0.7f);   // held tight around the hero
         Play.Do("wait 0.5");
         Assert.True(Play.Find<Transform>(bubble).localScale.x > 1.5f, "released, it swells");

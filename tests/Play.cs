@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -78,4 +79,42 @@ public static class Play
     {
         return Engine.Components<Transform>().Any(t => t.name == name);
     }
+
+    /// <summary>The spawner's prefabs, kept by Quiet once the spawner is off.</summary>
+    public static GameObject[] Spawnable;
+    public static EnemyManager Spawner;
+
+    /// <summary>
+    /// In the game: the enemy spawner off and its first spawn removed, so no enemy or barrier
+    /// disturbs the job under test; tests place their own. Returns the hero.
+    /// </summary>
+    public static Transform Quiet(int hero)
+    {
+        Spawner = Find<EnemyManager>();
+        Spawnable = Spawner.SpawnObjects;
+        Spawner.gameObject.SetActive(false);
+        foreach (GameObject p in Spawnable)
+            foreach (Transform t in Engine.Components<Transform>().Where(t => t.name == p.name + "(Clone)").ToList())
+                UnityEngine.Object.Destroy(t.gameObject);
+        UnityEngine.Random.InitState(1);
+        Do("wait 0.1");
+        return Find<Transform>("Hero" + (hero + 1));
+    }
+
+    public static GameObject Put(GameObject prefab, float x, float y = -2.8f)
+    {
+        return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+    }
+
+    /// <summary>The transform gauge one step from empty; its own step empties it, then the button.</summary>
+    public static void Transfigure()
+    {
+        Data.transFigure.transFigreImage.fillAmount = 0.0004f;
+        Do("wait 0.05\nclick Transfigure\nwait 0.6");
+        Assert.True(Data.isUpChao);
+    }
+
+    public static float Fill(string image) => Find<Image>(image).fillAmount;
+    public static string Wait(double seconds) => "wait " + seconds.ToString(CultureInfo.InvariantCulture);
+    public static string Frames(int n) => Wait(n / 60.0);
 }

@@ -15,19 +15,11 @@ using Xunit;
 /// <summary>Gameplay, session side: jobs J20-J23 (pause, revive, ad revive, game over), with the rules beneath them.</summary>
 public class SessionTests
 {
-    static GameObject[] spawnable;
-
-    /// <summary>The game with that hero, the enemy spawner off and its first spawn removed.</summary>
+    /// <summary>The game with that hero, nothing spawned but what the test puts there.</summary>
     static void Run(int hero = 0, string prefs = "")
     {
         Play.Game(hero, prefs);
-        EnemyManager spawner = Play.Find<EnemyManager>();
-        spawnable = spawner.SpawnObjects;
-        spawner.gameObject.SetActive(false);
-        foreach (GameObject p in spawnable)
-            foreach (Transform t in Engine.Components<Transform>().Where(t => t.name == p.name + "(Clone)").ToList())
-                UnityEngine.Object.Destroy(t.gameObject);
-        Play.Do("wait 0.1");
+        Play.Quiet(hero);
     }
 
     /// <summary>Empties the health bar, as a fatal hit does, and lets the frames run.</summary>
@@ -302,7 +294,7 @@ public class SessionTests
         Play.Do("wait 0.3");
         Assert.True(body.position.y > y + 0.3f, "jumps");
         Assert.True(Play.Active("SpecialKillAll(Clone)"));
-        UnityEngine.Object.Instantiate(spawnable.First(p => p.GetComponent<EnemySP1>() != null), new Vector3(0, -2.8f, 0), Quaternion.identity);
+        Play.Put(Play.Spawnable.First(p => p.GetComponent<EnemySP1>() != null), 0);
         Assert.False(Interactable("Throw"));
         List<string> said = Play.Do("wait 1.5");
         Assert.Contains("sound: " + sound, said);
