@@ -14,10 +14,9 @@ public class BossManger : MonoBehaviour {
         // firing again next frame.
         if (Data.gameControl.scoreBar.value == 500) {
             SoundManager.GetInstance().StartMusic(SoundS.bosssml1);
-            // Each spawn moves to the next prefab; one more spawn than the array holds throws an
-            // index error.
+            // Each spawn moves to the next prefab, and after the last one back to the first.
             crrBoss = Instantiate(boss[idBoss], transform.position, Quaternion.identity) as GameObject;
-            idBoss++;
+            idBoss = (idBoss + 1) % boss.Length;
             Data.gameControl.scoreBar.value = 499.8f;
         }
         if (crrBoss != null) {

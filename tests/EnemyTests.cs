@@ -362,10 +362,10 @@ public class EnemyTests
     }
 
     [Fact]
-    public void TheBossesComeInTurnWhenTheBarIsExactlyFullAndHoldItAt499Point8()
+    public void TheBossesComeInTurnAndRoundAgainWhenTheBarIsExactlyFullAndHoldItAt499Point8()
     {
         Run();
-        for (int i = 1; i <= 3; i++)
+        foreach (int i in new[] { 1, 2, 3, 1 })
         {
             Play.Find<Slider>("scoreBar").value = 499.75f;
             Play.Do(Play.Frames(2));   // 499.95: not yet
@@ -378,6 +378,7 @@ public class EnemyTests
             Play.Do(Play.Frames(2));
             Data.gameControl.isCheckBoss = false;   // as the next map's exit leaves it
         }
+        Assert.DoesNotContain(Play.Lines, l => l.StartsWith("exception:"));
     }
 
     [Theory]
