@@ -554,10 +554,7 @@ public class GameController : MonoBehaviour
         GoogleAdsControl.Instance.HideBanner();
         ResetItem();
         numberRevial++;
-        // ButtonSaveMe has already taken the tier price before calling this method, and this takes
-        // another 50. So the wallet drops by 100, 350 or 550 for the first, second and third
-        // revive.
-        Data.allCoin = Data.allCoin - 50;
+        // ButtonSaveMe has already taken the tier price before calling this method.
         PlayerPrefs.SetInt("AllCoin", Data.allCoin);
         txtAllCoinSvM.text = PlayerPrefs.GetInt("AllCoin").ToString();
         slideSaveMe.value = 400f;

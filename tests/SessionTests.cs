@@ -233,7 +233,7 @@ public class SessionTests
         Assert.False(Play.Active("panelSaveMe"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Data.isGameOver);
-        Assert.Equal(900, Data.allCoin);
+        Assert.Equal(950, Data.allCoin);
         float score = Data.score;
         Play.Do("wait 0.5");
         Assert.True(Data.score > score);
@@ -243,13 +243,13 @@ public class SessionTests
     public void EachReviveCostsMoreAndTheFourthDeathEndsTheGame()
     {
         Run(0, "AllCoin=2000");
-        foreach (var (price, drop) in new[] { ("50", 100), ("300", 350), ("500", 550) })
+        foreach (string price in new[] { "50", "300", "500" })
         {
             Die();
             Assert.True(Play.Active("panelSaveMe"));
             Assert.Equal(10, MenuManager.statusGame);
             Assert.Equal(price, Play.Text("txtCoinSaveMe"));
-            int wallet = Data.allCoin - drop;   // the price, then 50 more
+            int wallet = Data.allCoin - int.Parse(price);   // the price shown
             Play.Do("click ButtonSaveMe");
             Assert.Equal(wallet, Data.allCoin);
             Assert.Equal(wallet, PlayerPrefs.GetInt("AllCoin"));
