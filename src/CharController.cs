@@ -244,6 +244,7 @@ public class CharController : MonoBehaviour
 	{
 		effPoison.SetActive(value: false);
 		Data.isGameOver = false;
+		MenuManager.statusGame = 5;
 		Time.timeScale = 0.3f;
 		Data.gameControl.animCanVasUI.Play("OnUI");
 		StartCoroutine(DelayTimeScale());

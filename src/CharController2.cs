@@ -298,6 +298,7 @@ public class CharController2 : MonoBehaviour {
 	public void AfferSVMe() {
         effPoison.SetActive(false);
         Data.isGameOver = false;
+        MenuManager.statusGame = 5;
 		// Revival clears game over and slows time to 0.3 for the comeback sequence. Normal speed
 		// returns in DelayTimeScale.
 		Time.timeScale = 0.3f;

@@ -184,6 +184,7 @@ public class CharController3 : MonoBehaviour {
 	{
 		effPoison.SetActive (false);
 		Data.isGameOver = false;
+		MenuManager.statusGame = 5;
 		// Revival starts in slow motion. DelayTimeScale restores 1 after roughly 0.55 s of scaled
 		// time.
 		Time.timeScale = 0.3f;

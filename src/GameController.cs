@@ -335,7 +335,8 @@ public class GameController : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.Escape))
         {
             // statusGame drives Escape: 5 means playing and pauses, 6 means paused and resumes, 7
-            // means game over and returns to the menu. SaveMe's state 10 makes Escape do nothing.
+            // means game over and returns to the menu. SaveMe's state 10 makes Escape do nothing
+            // until the revived hero's AfferSVMe sets 5 again.
             switch (MenuManager.statusGame)
             {
                 case 5:                   

@@ -265,6 +265,17 @@ public class SessionTests
     }
 
     [Fact]
+    public void EscapeDoesNothingWhileTheHeroRevivesThenPausesAgain()
+    {
+        Run(0, "AllCoin=1000");
+        Die("wait 0.1\nclick ButtonSaveMe\nwait 0.2\nkey escape");
+        Assert.False(Play.Active("panelPause"));
+        Play.Do("wait 3\nkey escape");
+        Assert.True(Play.Active("panelPause"));
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
     public void TooFewCoinsSaysNotEnoughAndKeepsTheOffer()
     {
         Run(0, "AllCoin=49");
