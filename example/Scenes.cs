@@ -104,6 +104,7 @@ public static partial class Scenes
     {
         PanelItem item = panel.gameObject.AddComponent<PanelItem>();
         item.obJ1 = Build.Button("ButtonItem1", panel, item.ButtonItem1).gameObject;
+        item.obJ1.GetComponent<Button>().onClick.AddListener(item.OnPar);   // item 1 also lights the marker
         item.obJ2 = Build.Button("ButtonItem2", panel, item.ButtonItem2).gameObject;
         item.obJ3 = Build.Button("ButtonItem3", panel, item.ButtonItem3).gameObject;
         item.obJ4 = Build.Button("ButtonItem4", panel, item.ButtonItem4).gameObject;
