@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -90,30 +89,19 @@ public class SessionTests
         public void Dispose() => listener.Stop();
     }
 
-    const string NoConnection = "Internet connection not found";
-
-    /// <summary>Presses ShowRewardedAd with WWW's requests sent to that port, and waits (bounded) for the answer.</summary>
-    static List<string> AdThrough(int port, bool connected)
+    /// <summary>Presses ShowRewardedAd with WWW's requests sent to that port, and plays 2 s on (frames at real pace while it waits).</summary>
+    static List<string> AdThrough(int port)
     {
         IWebProxy saved = HttpClient.DefaultProxy;
-        var said = new List<string>();
         try
         {
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-            said.AddRange(Play.Do("click ShowRewardedAd"));
-            // Frames outrun the request: growing real pauses (up to 3.9 s in all) let it finish
-            // before the 400-frame revive countdown does.
-            for (int i = 1; i <= 12 && (connected ? !said.Contains("ads: rewardedVideo") : GameController.gCtr.txtCheckIE.text != NoConnection); i++)
-            {
-                Thread.Sleep(50 * i);
-                said.AddRange(Play.Do("wait 0.5"));
-            }
+            return Play.Do("click ShowRewardedAd\nwait 2");
         }
         finally
         {
             HttpClient.DefaultProxy = saved;
         }
-        return said;
     }
 
     // J20
@@ -333,13 +321,13 @@ public class SessionTests
     {
         Run();
         Die();
-        Assert.DoesNotContain("ads: rewardedVideo", AdThrough(ClosedPort(), false));
-        Assert.Equal(NoConnection, Play.Text("txtCheckIE"));
+        Assert.DoesNotContain("ads: rewardedVideo", AdThrough(ClosedPort()));
+        Assert.Equal("Internet connection not found", Play.Text("txtCheckIE"));
         Assert.True(Play.Active("txtNotEnough"));
         Assert.True(Play.Active("panelSaveMe"));
 
         using var proxy = new LocalProxy();
-        Assert.Contains("ads: rewardedVideo", AdThrough(proxy.Port, true));
+        Assert.Contains("ads: rewardedVideo", AdThrough(proxy.Port));
         Assert.Equal(new[] { "GET http://google.com/ HTTP/1.1" }, proxy.Requests);   // it went to this machine
         Assert.False(Play.Active("panelSaveMe"));
         Play.Do("wait 3");
@@ -353,7 +341,7 @@ public class SessionTests
         Run(0, "AllCoin=1000");
         Die();
         using var proxy = new LocalProxy();
-        AdThrough(proxy.Port, true);
+        AdThrough(proxy.Port);
         Assert.False(GoogleAdsControl.isCheckAds);   // the ad is over: leaving the app pauses again
         Assert.Equal(1000, Data.allCoin);
         Assert.Equal(1000, PlayerPrefs.GetInt("AllCoin"));

@@ -93,7 +93,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Starts a GET at once on a worker, through the default proxy (HttpClient.DefaultProxy, which
-    /// follows http_proxy), with a 10 s timeout. A coroutine yielding it waits until it is done.
+    /// follows http_proxy), with a 10 s timeout. A coroutine yielding it waits until it is done;
+    /// while it is pending, each frame waits up to its real 1/60 s for it, so frames keep real pace.
     /// </summary>
     public class WWW : YieldInstruction
     {
@@ -125,6 +126,6 @@ namespace UnityEngine
         /// <summary>Null while running and after a 2xx answer; else why it failed.</summary>
         public string error => task.IsCompleted ? failure : null;
 
-        internal override bool keepWaiting => !task.IsCompleted;
+        internal override bool keepWaiting => !task.Wait(TimeSpan.FromSeconds(Engine.FrameTime));
     }
 }
