@@ -126,10 +126,11 @@ public class Boss2Controller : MonoBehaviour {
     }
 
     /// <summary>
-    /// One health point per hit; at zero the death sequence starts once, since the collider is
-    /// disabled there.
+    /// One health point per hit; at zero the death sequence starts once: a boss already at zero
+    /// takes no more hits, and the sequence disables the collider.
     /// </summary>
     public void Hit() {
+        if (heathBar.value == 0) return;
         SoundManager.GetInstance().StartMusic(SoundS.bosssml3);
         heathBar.value--;
         bloodEffect.SetActive(true);

@@ -130,9 +130,11 @@ public class BossController : MonoBehaviour {
     }
 
     /// <summary>
-    /// One health point per hit; zero starts the death sequence and disables the collider.
+    /// One health point per hit; zero starts the death sequence and disables the collider. A boss
+    /// already at zero takes no more hits, so a second hit before the collider goes starts nothing.
     /// </summary>
     private void Hit() {
+        if (heathBar.value == 0) return;
         SoundManager.GetInstance().StartMusic(SoundS.bosssml3);
         heathBar.value--;
         bloodEffect.SetActive(true);

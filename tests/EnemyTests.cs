@@ -390,6 +390,7 @@ public class EnemyTests
         Run();
         float score = Data.score;
         GameObject boss = KillBoss(i);
+        Blade(boss.transform);   // a second blade in the same frame
         List<string> said = Play.Do("wait 0.1");
         Assert.Contains("sound: MonsterKill", said);
         Assert.InRange(Data.score - score, 5000, 5002);
