@@ -76,6 +76,8 @@ public class CharController : MonoBehaviour
 
 	private float timerDelayOffMagnet;
 
+	private Coroutine delayOffPoison, delayOffMagnet, delayOffShield;
+
 	public int randomSlashAnim;
 
 	private void Start()
@@ -808,7 +810,11 @@ public class CharController : MonoBehaviour
 				}
 				CheckButtonFales();
 				effPoison.SetActive(value: true);
-				StartCoroutine(DelayOffPoison());
+				if (delayOffPoison != null)
+				{
+					StopCoroutine(delayOffPoison);
+				}
+				delayOffPoison = StartCoroutine(DelayOffPoison());
 			}
 			break;
 		case "heart":
@@ -898,7 +904,11 @@ public class CharController : MonoBehaviour
 		{
 			timerDelayOffMagnet = 13f;
 		}
-		StartCoroutine(DelayOffMagnet());
+		if (delayOffMagnet != null)
+		{
+			StopCoroutine(delayOffMagnet);
+		}
+		delayOffMagnet = StartCoroutine(DelayOffMagnet());
 	}
 
 	/// <summary>
@@ -920,13 +930,17 @@ public class CharController : MonoBehaviour
 
 	private void Shield()
 	{
-		StartCoroutine(DelayOffShield());
+		if (delayOffShield != null)
+		{
+			StopCoroutine(delayOffShield);
+		}
+		delayOffShield = StartCoroutine(DelayOffShield());
 	}
 
 	/// <summary>
 	/// The 0.2 s and 0.1 s waits reset the scale to 3 before the shield is shown. The flag clears 1
 	/// s before the object hides, so ScaleShield expands it outward during that second. A second
-	/// pickup starts another coroutine, and the first one's timer still switches the shield off.
+	/// pickup stops the first one's timer and starts the count again.
 	/// </summary>
 	private IEnumerator DelayOffShield()
 	{

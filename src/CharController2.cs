@@ -94,6 +94,7 @@ public class CharController2 : MonoBehaviour {
 	private float timerDelayOffPoison;
 
 	private float timerDelayOffMagnet;
+	private Coroutine delayOffPoison, delayOffMagnet, delayOffShield;
 
 	// Use this for initialization
 	void Start () {
@@ -821,7 +822,8 @@ public class CharController2 : MonoBehaviour {
 				}
 				CheckButtonFales();
 				effPoison.SetActive(true);
-				StartCoroutine(DelayOffPoison());
+				if(delayOffPoison != null) StopCoroutine(delayOffPoison);
+				delayOffPoison = StartCoroutine(DelayOffPoison());
 			}
 			break;
 			
@@ -936,7 +938,8 @@ public class CharController2 : MonoBehaviour {
 		} else {
 			timerDelayOffMagnet = 19;
 		}
-		StartCoroutine(DelayOffMagnet());
+		if(delayOffMagnet != null) StopCoroutine(delayOffMagnet);
+		delayOffMagnet = StartCoroutine(DelayOffMagnet());
 	}
     IEnumerator DelayOffMagnet() {
         yield return new WaitForSeconds(0.2f);
@@ -951,7 +954,8 @@ public class CharController2 : MonoBehaviour {
 	}
 
     void Shield() {
-		StartCoroutine(DelayOffShield());
+		if(delayOffShield != null) StopCoroutine(delayOffShield);
+		delayOffShield = StartCoroutine(DelayOffShield());
 	}
     IEnumerator DelayOffShield() {
         yield return new WaitForSeconds(0.2f);

@@ -55,6 +55,7 @@ public class CharController3 : MonoBehaviour {
 	public int randomSlashAnim;
 	private float timerDelayOffPoison;
 	private float timerDelayOffMagnet;
+	private Coroutine delayOffPoison, delayOffMagnet, delayOffShield;
 	public bool isRoll2;
 	private static Dictionary<string, int> qc;
 
@@ -716,7 +717,8 @@ public class CharController3 : MonoBehaviour {
 					}
 					CheckButtonFales ();
 					effPoison.SetActive (true);
-					StartCoroutine (DelayOffPoison ());
+					if (delayOffPoison != null) StopCoroutine (delayOffPoison);
+					delayOffPoison = StartCoroutine (DelayOffPoison ());
 				}
 			}
 			break;
@@ -813,12 +815,13 @@ public class CharController3 : MonoBehaviour {
 		} else {
 			timerDelayOffMagnet = 19f;
 		}
-		StartCoroutine (DelayOffMagnet ());
+		if (delayOffMagnet != null) StopCoroutine (delayOffMagnet);
+		delayOffMagnet = StartCoroutine (DelayOffMagnet ());
 	}
 	IEnumerator DelayOffMagnet()
 	{
-		// Restarting resets the sphere to scale 3. Overlapping pickups start separate coroutines,
-		// so an earlier one can switch the effect off early.
+		// Restarting resets the sphere to scale 3. A new pickup stops the earlier coroutine, so
+		// the count starts again.
 		yield return new WaitForSeconds (0.2f);
 		scaleMagnet = 3f;
 		yield return new WaitForSeconds (0.1f);
@@ -831,7 +834,8 @@ public class CharController3 : MonoBehaviour {
 	}
 	void Shield()
 	{
-		StartCoroutine (DelayOffShield ());
+		if (delayOffShield != null) StopCoroutine (delayOffShield);
+		delayOffShield = StartCoroutine (DelayOffShield ());
 	}
 	IEnumerator DelayOffShield()
 	{

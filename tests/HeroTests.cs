@@ -385,6 +385,20 @@ public class HeroTests
         Assert.False(Play.Active(bubble));
     }
 
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void ASecondShieldHoldsItsFull19Seconds(int hero)
+    {
+        Transform body = Run(hero);
+        Pickup<ShieldType>(body);
+        Play.Do("wait 10");
+        Pickup<ShieldType>(body);
+        Play.Do("wait 11");   // past the first shield's end
+        Assert.True(Play.Active("shield"));
+        Assert.InRange(Play.Find<Transform>("shield").localScale.x, 0.2f, 0.7f);
+    }
+
     // J24
     [Theory]
     [InlineData(0, "key space", "Jump")]

@@ -334,6 +334,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.Invoke(this, methodName, time);
