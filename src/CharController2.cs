@@ -506,7 +506,8 @@ public class CharController2 : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         trRnt.SetActive(false);
         // A picked-up shield makes the shield object active. In that case the flag is left on so
-        // the dash does not cut the pickup's protection short.
+        // the dash does not cut the pickup's protection short; DelayOffShield clears it when it
+        // hides the shield.
         if(shield.activeSelf != true) {
 			isCheckShield = false;
         }
@@ -967,6 +968,7 @@ public class CharController2 : MonoBehaviour {
 		isCheckShield = false;
 		yield return new WaitForSeconds(1);
 		shield.SetActive(false);
+		isCheckShield = false;
 	}
 	void EnemyAttack() {
 		// Vitality drops on every hit, but the bar loses 0.1 normally, 0.05 while transformed, and

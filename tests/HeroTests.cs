@@ -399,6 +399,19 @@ public class HeroTests
         Assert.InRange(Play.Find<Transform>("shield").localScale.x, 0.2f, 0.7f);
     }
 
+    [Fact]
+    public void ATransformedThrowAsTheShieldFadesLeavesNoShieldBehind()
+    {
+        Transform body = Run(1);
+        Play.Transfigure();
+        Pickup<ShieldType>(body);
+        Play.Do("wait 19.5");
+        Assert.True(Play.Active("shield"));
+        Play.Do("click Throw\nwait 2");
+        Assert.False(Play.Active("shield"));
+        Assert.False(Data.player2.isCheckShield);
+    }
+
     // J24
     [Theory]
     [InlineData(0, "key space", "Jump")]
