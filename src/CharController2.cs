@@ -517,9 +517,9 @@ public class CharController2 : MonoBehaviour {
 
 	public void SpecialSkill()//special
 	{
-		// Ready only when the special gauge is fully drained to 0. HoaChao sets it to 0 and
-		// TutChao refills it to 1.
-		if(Data.special.specialImage.fillAmount == 0)
+		// Ready only when the special gauge is fully drained to 0 and no special is running.
+		// HoaChao sets it to 0 and TutChao refills it to 1.
+		if(Data.special.specialImage.fillAmount == 0 && !Data.isSpecialSkill)
 		{
             // The special only fires when the character sits near its home x of -4.05, which
             // FixedUpdate pulls it back to. This blocks it while it is pushed forward by the

@@ -420,9 +420,9 @@ public class CharController3 : MonoBehaviour {
 	}
 	public void SpecialSkill()
 	{
-		// Allowed only when the special cooldown image is empty and the character is at its home
-		// x. A fill of 0 means the skill is ready.
-		if (Data.special.specialImage.fillAmount == 0) {
+		// Allowed only when the special cooldown image is empty, no special is running and the
+		// character is at its home x. A fill of 0 means the skill is ready.
+		if (Data.special.specialImage.fillAmount == 0 && !Data.isSpecialSkill) {
 			if (gameObject.transform.position.x < -3.5f) {
 				isCheckSlash = true;
 				StartCoroutine (DelayOffCheck ());

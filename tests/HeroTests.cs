@@ -265,6 +265,7 @@ public class HeroTests
         Play.Transfigure();
         Assert.Contains("sound: DieBoss", Play.Do("click Special\nwait 0.5"));
         Assert.Equal(0.0005f, Time.timeScale);
+        Assert.DoesNotContain("sound: DieBoss", Play.Do("click Special"));   // one special at a time
         List<string> said = Play.Do("wait 1.5");
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("sound: Soundno", said);
