@@ -16,14 +16,14 @@ public class EnemySP1 : MonoBehaviour
 	public GameObject sighStart, sighEnd, slashStart, slashEnd;
 	public GameObject bloodEffect;
 	public bool isCheckcollision,isCheckcollision2,isEnAt;
+	public bool isDie1;
 	public Rigidbody2D rigEn1;
 	public BoxCollider2D boxEn1;
 	public SkeletonAnimation en1Anim;
 	void Start () 
 	{
-		// Data.isDie1 is static and shared by every instance of this type, so one enemy dying or
-		// landing a hit stops sight checks for all of them until another starts.
-		Data.isDie1=false;
+		// isDie1 is this enemy's own: its death or landed hit stops only its own sight checks.
+		isDie1=false;
 		Data.speedEnemy1 = 7.5f;
 		en1Anim.state.SetAnimation(0, "idle", true);
 	}
@@ -39,13 +39,13 @@ public class EnemySP1 : MonoBehaviour
 			en1Anim.skeleton.SetToSetupPose();
 			en1Anim.state.SetAnimation(1, "idle", true);
 			isEnAt=false;
-			Data.isDie1 = false;
+			isDie1 = false;
 			rigEn1.isKinematic=false;
 			Destroy(this.gameObject);
 		}
 		// Once dead or after landing its hit, the last sight result is kept, so Attack still sees
 		// the old value.
-		if(!Data.isDie1)
+		if(!isDie1)
 		{
 			RayCasting();
 		}
@@ -63,7 +63,7 @@ public class EnemySP1 : MonoBehaviour
 	void Hit()
 	{
 		SoundManager.GetInstance().StartMusic(SoundS.Hitted);
-		Data.isDie1 = true;
+		isDie1 = true;
 		en1Anim.skeleton.SetToSetupPose();
 		en1Anim.state.SetAnimation(2, "die", false);
 		KillNumber();
@@ -100,10 +100,10 @@ public class EnemySP1 : MonoBehaviour
 
 		// Setting isDie1 after a hit stops this swing from damaging the player twice and also
 		// stops further sight checks.
-		if(isCheckcollision2 && !Data.isDie1)
+		if(isCheckcollision2 && !isDie1)
 		{
 			EnemyAttack();
-			Data.isDie1 = true;	
+			isDie1 = true;	
 		}
 	}
 	private void EnemyAttack()

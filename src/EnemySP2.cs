@@ -15,6 +15,7 @@ public class EnemySP2 : MonoBehaviour
 	public GameObject sighStart, sighEnd, slashStart, slashEnd;
 	public GameObject bloodEffect;
 	public bool isCheckcollision,isCheckcollision2,isEnAt;
+	public bool isDie2;
 	public Rigidbody2D rigEn2;
 	public BoxCollider2D boxEn2;
 	public SkeletonAnimation en2Anim;
@@ -24,9 +25,8 @@ public class EnemySP2 : MonoBehaviour
 	
 	void Start () 
 	{
-		// Data.isDie2 is static, shared by all instances, so one enemy's death or hit blocks sight
-		// checks for every other until a new one starts.
-		Data.isDie2 = false;
+		// isDie2 is this enemy's own: its death or hit blocks only its own sight checks.
+		isDie2 = false;
 		Data.speedEnemy2 = 7.5f;
 		
 		en2Anim.state.SetAnimation(0, "idle", true);
@@ -41,13 +41,13 @@ public class EnemySP2 : MonoBehaviour
 
 			en2Anim.state.SetAnimation(1, "idle", true);
 			isEnAt=false;
-			Data.isDie2 = false;
+			isDie2 = false;
 			rigEn2.isKinematic=false;
 			Destroy(this.gameObject);
 		}
 		// Sight is only refreshed while alive and before a hit, so a stale true can stay in
 		// isCheckcollision.
-		if(!Data.isDie2)
+		if(!isDie2)
 		{
 			RayCasting();
 		}
@@ -62,7 +62,7 @@ public class EnemySP2 : MonoBehaviour
 	void Hit()
 	{
 		SoundManager.GetInstance().StartMusic(SoundS.Hitted);
-		Data.isDie2 = true;
+		isDie2 = true;
 		en2Anim.state.SetAnimation(2, "die", false);
 		KillNumber();
 		bloodEffect.SetActive(true);
@@ -88,10 +88,10 @@ public class EnemySP2 : MonoBehaviour
 
 		// Marking isDie2 after a successful hit keeps one swing from costing the player health
 		// twice.
-		if(isCheckcollision2 && !Data.isDie2)
+		if(isCheckcollision2 && !isDie2)
 		{
 			EnemyAttack();
-			Data.isDie2 = true;	
+			isDie2 = true;	
 		}
 	}
 

@@ -62,7 +62,7 @@ public class EnemySP3 : MonoBehaviour
 	}
 	public void Attack()
 	{
-		if(ray.isCheckCollision && isEnAt == false)
+		if(ray.isCheckCollision && isEnAt == false && !isDie3)
 		{
 			SoundManager.GetInstance().StartMusic(SoundS.Throw);
 			en3Anim.state.SetAnimation(1, "attack", false);
