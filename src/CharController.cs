@@ -89,7 +89,7 @@ public class CharController : MonoBehaviour
 		shield.SetActive(value: false);
 		slashes.SetActive(value: false);
 		slashesChao.SetActive(value: false);
-		slashesChao.SetActive(value: false);
+		slashesChao2.SetActive(value: false);
 		effectSpecialAtt.SetActive(value: false);
 		noEff.SetActive(value: false);
 		pointSpecialBullet.SetActive(value: false);

@@ -15,9 +15,8 @@ public class Coin : MonoBehaviour
     {
         anim = GetComponent<Animator>();
         anim.enabled = false;
-        // The integer overload of Random.Range excludes its upper bound, so this is always 0 and
-        // every coin starts animating on the same frame.
-        timeRan = Random.Range(0, 1);
+        // A random delay of up to one second, so coins do not all animate on the same frame.
+        timeRan = Random.Range(0f, 1f);
         StartCoroutine(DelayAnim());
     }
 
