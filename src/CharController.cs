@@ -469,7 +469,8 @@ public class CharController : MonoBehaviour
 
 	/// <summary>
 	/// The special needs a fully drained special gauge (fill exactly 0), no special running and the
-	/// player back near the home x of -4.05. Tapping while the player is dashed forward past -3.5 does nothing.
+	/// player back near the home x of -4.05. Tapping while the player is dashed forward past -3.5
+	/// does nothing.
 	/// </summary>
 	public void SpecialSkill()
 	{
