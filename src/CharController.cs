@@ -82,17 +82,17 @@ public class CharController : MonoBehaviour
 
 	private void Start()
 	{
-		jump = UnityEngine.Object.FindObjectOfType<JumpControl>();
-		effRevival.SetActive(value: false);
-		effPoison.SetActive(value: false);
-		magnet.SetActive(value: false);
-		shield.SetActive(value: false);
-		slashes.SetActive(value: false);
-		slashesChao.SetActive(value: false);
-		slashesChao2.SetActive(value: false);
-		effectSpecialAtt.SetActive(value: false);
-		noEff.SetActive(value: false);
-		pointSpecialBullet.SetActive(value: false);
+		jump = FindObjectOfType<JumpControl>();
+		effRevival.SetActive(false);
+		effPoison.SetActive(false);
+		magnet.SetActive(false);
+		shield.SetActive(false);
+		slashes.SetActive(false);
+		slashesChao.SetActive(false);
+		slashesChao2.SetActive(false);
+		effectSpecialAtt.SetActive(false);
+		noEff.SetActive(false);
+		pointSpecialBullet.SetActive(false);
 		// Registers this instance in Data for other scripts and resets the jump tuning and
 		// transformation state for a new run.
 		Data.player = this;
@@ -101,7 +101,7 @@ public class CharController : MonoBehaviour
 		Data.maxJumpTime = 12f;
 		Data.isUpChao = false;
 		// Distance is measured from this starting x.
-		Data.distanceTraveled = base.transform.position.x;
+		Data.distanceTraveled = transform.position.x;
 		anim.Play("Roll");
 	}
 
@@ -144,7 +144,7 @@ public class CharController : MonoBehaviour
 	{
 		if (Data.isFly && !isCheckSlash && !Data.isGameOver)
 		{
-			if (base.gameObject.GetComponent<Rigidbody2D>().velocity.y > 0f)
+			if (gameObject.GetComponent<Rigidbody2D>().velocity.y > 0f)
 			{
 				if (!Data.isUpChao)
 				{
@@ -244,7 +244,7 @@ public class CharController : MonoBehaviour
 	/// </summary>
 	public void AfferSVMe()
 	{
-		effPoison.SetActive(value: false);
+		effPoison.SetActive(false);
 		Data.isGameOver = false;
 		MenuManager.statusGame = 5;
 		Time.timeScale = 0.3f;
@@ -258,15 +258,15 @@ public class CharController : MonoBehaviour
 		yield return new WaitForSeconds(0.05f);
 		JumpControl.jumpController.OnTouchDown();
 		JumpControl.jumpController.OnTouchStay();
-		effRevival.SetActive(value: true);
-		crrspecialKillAll = (UnityEngine.Object.Instantiate(specialKillAll, new Vector3(0f, -5.5f, base.transform.position.z), Quaternion.identity) as GameObject);
+		effRevival.SetActive(true);
+		crrspecialKillAll = Instantiate(specialKillAll, new Vector3(0f, -5.5f, transform.position.z), Quaternion.identity) as GameObject;
 		yield return new WaitForSeconds(0.5f);
 		CheckButtonTrue();
 		Time.timeScale = 1f;
 		iTween.ShakeRotation(Camera.main.gameObject, iTween.Hash("time", 1f, "z", 3f));
 		SoundManager.GetInstance().StartMusic(SoundS.DieBoss);
 		yield return new WaitForSeconds(0.7f);
-		effRevival.SetActive(value: false);
+		effRevival.SetActive(false);
 	}
 
 	private void RayCasting()
@@ -285,9 +285,9 @@ public class CharController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0f);
 		SoundManager.GetInstance().StartMusic(SoundS.SlashAttack);
-		slashes.SetActive(value: true);
+		slashes.SetActive(true);
 		yield return new WaitForSeconds(0.05f);
-		slashes.SetActive(value: false);
+		slashes.SetActive(false);
 	}
 
 	private IEnumerator DelayOnOffRayChao()
@@ -296,15 +296,15 @@ public class CharController : MonoBehaviour
 		SoundManager.GetInstance().StartMusic(SoundS.SlashAttack);
 		if (randomSlashAnim == 0)
 		{
-			slashesChao.SetActive(value: true);
+			slashesChao.SetActive(true);
 			yield return new WaitForSeconds(0.1f);
-			slashesChao.SetActive(value: false);
+			slashesChao.SetActive(false);
 		}
 		else
 		{
-			slashesChao2.SetActive(value: true);
+			slashesChao2.SetActive(true);
 			yield return new WaitForSeconds(0.1f);
-			slashesChao2.SetActive(value: false);
+			slashesChao2.SetActive(false);
 		}
 	}
 
@@ -319,19 +319,19 @@ public class CharController : MonoBehaviour
 			// While the special is running, the player eases toward y = 20, covering 2% of the
 			// remaining gap each physics step. DelaySpecial makes the body kinematic during this
 			// phase so gravity does not pull against the rise.
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, 20f, base.transform.position.z), 0.02f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, 20f, transform.position.z), 0.02f);
 		}
 		else
 		{
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(-4.05f, base.transform.position.y, base.transform.position.z), 0.1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(-4.05f, transform.position.y, transform.position.z), 0.1f);
 		}
 		if (!Data.isThrowClick)
 		{
-			Camera.main.transform.position = Vector3.Lerp(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z), new Vector3(base.gameObject.transform.position.x + 4.7f, 0f, Camera.main.transform.position.z), 0.05f);
+			Camera.main.transform.position = Vector3.Lerp(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z), new Vector3(gameObject.transform.position.x + 4.7f, 0f, Camera.main.transform.position.z), 0.05f);
 		}
 		else if (isCheckTransf)
 		{
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x + 20f, base.transform.position.y, base.transform.position.z), 0.06f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x + 20f, transform.position.y, transform.position.z), 0.06f);
 		}
 	}
 
@@ -375,10 +375,10 @@ public class CharController : MonoBehaviour
 	{
 		ghotShadow = new GameObject();
 		ghotShadow.transform.localScale = new Vector3(1f, 1f, 1f);
-		ghotShadow.transform.position = base.transform.position;
-		ghotShadow.transform.localRotation = base.transform.localRotation;
+		ghotShadow.transform.position = transform.position;
+		ghotShadow.transform.localRotation = transform.localRotation;
 		ghotShadow.AddComponent<SpriteRenderer>();
-		ghotShadow.GetComponent<SpriteRenderer>().sprite = base.GetComponent<SpriteRenderer>().sprite;
+		ghotShadow.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
 		ghotShadow.AddComponent<Ghost>();
 		ghotShadow.GetComponent<SpriteRenderer>().sortingOrder = 2;
 	}
@@ -474,11 +474,11 @@ public class CharController : MonoBehaviour
 	/// </summary>
 	public void SpecialSkill()
 	{
-		if (!(Data.special.specialImage.fillAmount == 0f) || Data.isSpecialSkill)
+		if (Data.special.specialImage.fillAmount != 0f || Data.isSpecialSkill)
 		{
 			return;
 		}
-		if (!(base.transform.position.x < -3.5f))
+		if (!(transform.position.x < -3.5f))
 		{
 			return;
 		}
@@ -491,22 +491,22 @@ public class CharController : MonoBehaviour
 		// map's ground height. Maps 0 and 3 use -1.8 and the others use -2.5. Any other idMap
 		// leaves y unchanged.
 		case 0:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -1.8f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -1.8f, transform.position.z), 1f);
 			break;
 		case 1:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -2.5f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -2.5f, transform.position.z), 1f);
 			break;
 		case 2:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -2.5f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -2.5f, transform.position.z), 1f);
 			break;
 		case 3:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -1.8f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -1.8f, transform.position.z), 1f);
 			break;
 		case 4:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -2.5f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -2.5f, transform.position.z), 1f);
 			break;
 		case 5:
-			base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, -2.5f, base.transform.position.z), 1f);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, -2.5f, transform.position.z), 1f);
 			break;
 		}
 		SoundManager.GetInstance().StartMusic(SoundS.DieBoss);
@@ -533,7 +533,7 @@ public class CharController : MonoBehaviour
 		Data.speedBackGroundEnd3_3 = 0f;
 		Data.isSpecialSkill = true;
 		isGhost = true;
-		noEff.SetActive(value: true);
+		noEff.SetActive(true);
 		StartCoroutine(DelayTransf());
 		StartCoroutine(DelaySpecial());
 	}
@@ -544,10 +544,10 @@ public class CharController : MonoBehaviour
 		// 0.0005 s wait lasts about 1 real second, so it works as a one-second freeze frame.
 		yield return new WaitForSeconds(0.0005f);
 		SoundManager.GetInstance().StartMusic(SoundS.Throw);
-		noEff.SetActive(value: false);
+		noEff.SetActive(false);
 		Time.timeScale = 1f;
 		Data.isChecktimerSpecial = true;
-		base.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
+		gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
 		// Restores the same scroll speeds that DelaySpeed uses. If a speed changes, keep the two
 		// lists in step.
 		Data.speedRoad = 0.003f;
@@ -570,16 +570,16 @@ public class CharController : MonoBehaviour
 		// Timeline in real seconds at scale 1: 0.5 s rising, 3.8 s of the special bullet, 0.7 s
 		// before gravity returns, then about 1 s falling before the kill-all object spawns.
 		yield return new WaitForSeconds(0.5f);
-		pointSpecialBullet.SetActive(value: true);
+		pointSpecialBullet.SetActive(true);
 		SoundManager.GetInstance().StartMusic(SoundS.Soundno);
 		yield return new WaitForSeconds(3.8f);
-		pointSpecialBullet.SetActive(value: false);
+		pointSpecialBullet.SetActive(false);
 		SoundManager.GetInstance().StopMusic(SoundS.Soundno);
 		yield return new WaitForSeconds(0.7f);
-		base.gameObject.GetComponent<Rigidbody2D>().isKinematic = false;
+		gameObject.GetComponent<Rigidbody2D>().isKinematic = false;
 		Data.isChecktimerSpecial = false;
 		yield return new WaitForSeconds(0.95f);
-		crrspecialKillAll = (UnityEngine.Object.Instantiate(specialKillAll, new Vector3(0f, -5.5f, base.transform.position.z), Quaternion.identity) as GameObject);
+		crrspecialKillAll = Instantiate(specialKillAll, new Vector3(0f, -5.5f, transform.position.z), Quaternion.identity) as GameObject;
 		yield return new WaitForSeconds(0.05f);
 		iTween.ShakeRotation(Camera.main.gameObject, iTween.Hash("time", 1f, "z", 2f));
 		SoundManager.GetInstance().StartMusic(SoundS.DieBoss);
@@ -587,24 +587,24 @@ public class CharController : MonoBehaviour
 		// A brief slow-motion hit. The 0.2 s wait below is scaled, so at 0.2 scale it lasts about
 		// 1 real second before buttons re-enable and time returns to normal.
 		Time.timeScale = 0.2f;
-		effectSpecialAtt.SetActive(value: true);
+		effectSpecialAtt.SetActive(true);
 		yield return new WaitForSeconds(0.2f);
 		CheckButtonTrue();
 		Time.timeScale = 1f;
 		yield return new WaitForSeconds(0.5f);
-		effectSpecialAtt.SetActive(value: false);
+		effectSpecialAtt.SetActive(false);
 	}
 
 	public void InstanceThrow()
 	{
 		SoundManager.GetInstance().StartMusic(SoundS.Throw);
-		crrThrow = (UnityEngine.Object.Instantiate(throwBullet, new Vector3(base.transform.position.x + 1.5f, base.transform.position.y, base.transform.position.z), Quaternion.identity) as GameObject);
+		crrThrow = Instantiate(throwBullet, new Vector3(transform.position.x + 1.5f, transform.position.y, transform.position.z), Quaternion.identity) as GameObject;
 	}
 
 	public void InstanceThrowChao()
 	{
 		SoundManager.GetInstance().StartMusic(SoundS.Throw);
-		crrThrow = (UnityEngine.Object.Instantiate(throwChaoBullet, new Vector3(base.transform.position.x + 1.5f, base.transform.position.y + 0.3f, base.transform.position.z), Quaternion.identity) as GameObject);
+		crrThrow = Instantiate(throwChaoBullet, new Vector3(transform.position.x + 1.5f, transform.position.y + 0.3f, transform.position.z), Quaternion.identity) as GameObject;
 	}
 
 	/// <summary>
@@ -613,7 +613,7 @@ public class CharController : MonoBehaviour
 	/// </summary>
 	public void HoaChao()
 	{
-		if (!Data.isFly && !(Data.transFigure.transFigreImage.fillAmount != 0f))
+		if (!Data.isFly && Data.transFigure.transFigreImage.fillAmount == 0f)
 		{
 			isClickHoachao = true;
 			jump.enabled = false;
@@ -732,8 +732,7 @@ public class CharController : MonoBehaviour
 
 	public void CheckButtonFales()
 	{
-		Button[] array = btnGame;
-		foreach (Button button in array)
+		foreach (Button button in btnGame)
 		{
 			button.interactable = false;
 		}
@@ -741,8 +740,7 @@ public class CharController : MonoBehaviour
 
 	public void CheckButtonTrue()
 	{
-		Button[] array = btnGame;
-		foreach (Button button in array)
+		foreach (Button button in btnGame)
 		{
 			button.interactable = true;
 		}
@@ -772,21 +770,21 @@ public class CharController : MonoBehaviour
 			EnemyAttack();
 			if (!isCheckShield)
 			{
-				UnityEngine.Object.Destroy(other.gameObject);
+				Destroy(other.gameObject);
 			}
 			break;
 		case "throwEnemy5":
 			EnemyAttack();
 			if (!isCheckShield)
 			{
-				UnityEngine.Object.Destroy(other.gameObject);
+				Destroy(other.gameObject);
 			}
 			break;
 		case "BulletBoss":
 			EnemyAttack();
 			if (!isCheckShield)
 			{
-				UnityEngine.Object.Destroy(other.gameObject);
+				Destroy(other.gameObject);
 			}
 			break;
 		// A plain barrier empties the health bar in one hit unless the shield is active.
@@ -810,7 +808,7 @@ public class CharController : MonoBehaviour
 					timerDelayOffPoison = 10f;
 				}
 				CheckButtonFales();
-				effPoison.SetActive(value: true);
+				effPoison.SetActive(true);
 				if (delayOffPoison != null)
 				{
 					StopCoroutine(delayOffPoison);
@@ -821,17 +819,17 @@ public class CharController : MonoBehaviour
 		case "heart":
 			SoundManager.GetInstance().StartMusic(SoundS.Coin);
 			AddHeart();
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 			break;
 		case "shield":
 			SoundManager.GetInstance().StartMusic(SoundS.Coin);
 			Shield();
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 			break;
 		case "magnet":
 			SoundManager.GetInstance().StartMusic(SoundS.Coin);
 			Magnet();
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 			break;
 		// Entering the portal advances to the next map. DelayOffMapCoin clears the boss state 2 s
 		// after the exit portal.
@@ -854,14 +852,14 @@ public class CharController : MonoBehaviour
 	private IEnumerator DelayOffPoison()
 	{
 		yield return new WaitForSeconds(timerDelayOffPoison);
-		effPoison.SetActive(value: false);
+		effPoison.SetActive(false);
 		CheckButtonTrue();
 	}
 
 	private IEnumerator DelayOffPanelKillboss()
 	{
 		yield return new WaitForSeconds(1f);
-		Data.gameControl.panelKillBoss.SetActive(value: false);
+		Data.gameControl.panelKillBoss.SetActive(false);
 	}
 
 	private IEnumerator DelayOffMapCoin()
@@ -921,12 +919,12 @@ public class CharController : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		scaleMagnet = 3f;
 		yield return new WaitForSeconds(0.1f);
-		magnet.SetActive(value: true);
+		magnet.SetActive(true);
 		isCheckMagnet = true;
 		yield return new WaitForSeconds(timerDelayOffMagnet);
 		isCheckMagnet = false;
 		yield return new WaitForSeconds(1f);
-		magnet.SetActive(value: false);
+		magnet.SetActive(false);
 	}
 
 	private void Shield()
@@ -948,12 +946,12 @@ public class CharController : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		scaleShield = 3f;
 		yield return new WaitForSeconds(0.1f);
-		shield.SetActive(value: true);
+		shield.SetActive(true);
 		isCheckShield = true;
 		yield return new WaitForSeconds(10f);
 		isCheckShield = false;
 		yield return new WaitForSeconds(1f);
-		shield.SetActive(value: false);
+		shield.SetActive(false);
 	}
 
 	/// <summary>
@@ -967,8 +965,7 @@ public class CharController : MonoBehaviour
 		{
 			if (Data.isSpecialSkill)
 			{
-				Image vitalityBar = HearBar.heartBar.vitalityBar;
-				vitalityBar.fillAmount = vitalityBar.fillAmount;
+				HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
 			}
 			else if (!isCheckShield)
 			{
@@ -977,8 +974,7 @@ public class CharController : MonoBehaviour
 			}
 			else
 			{
-				Image vitalityBar2 = HearBar.heartBar.vitalityBar;
-				vitalityBar2.fillAmount = vitalityBar2.fillAmount;
+				HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
 			}
 		}
 		else if (!isCheckShield)
@@ -988,8 +984,7 @@ public class CharController : MonoBehaviour
 		}
 		else
 		{
-			Image vitalityBar3 = HearBar.heartBar.vitalityBar;
-			vitalityBar3.fillAmount = vitalityBar3.fillAmount;
+			HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
 		}
 	}
 }
