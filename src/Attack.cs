@@ -21,9 +21,8 @@ public class Attack : MonoBehaviour {
         Data.vitality--;
         if (Data.isUpChao) {
             if (Data.isSpecialSkill) {
-                Image barSkill = HearBar.heartBar.vitalityBar;
                 // Assigns the value to itself, so the bar stays as it is.
-                barSkill.fillAmount = barSkill.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             } else {
                 // Half the usual drop of 0.1 applies while isUpChao is set.
                 HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;

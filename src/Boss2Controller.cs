@@ -57,8 +57,7 @@ public class Boss2Controller : MonoBehaviour {
         Data.vitality--;
         if (Data.isUpChao) {
             if (Data.isSpecialSkill) {
-                Image barSkill = HearBar.heartBar.vitalityBar;
-                barSkill.fillAmount = barSkill.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             } else {
                 switch (Panelshop.selectChar) {
                     case 0:
@@ -68,8 +67,7 @@ public class Boss2Controller : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 1:
@@ -77,8 +75,7 @@ public class Boss2Controller : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 2:
@@ -86,8 +83,7 @@ public class Boss2Controller : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                 }
@@ -99,8 +95,7 @@ public class Boss2Controller : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 1:
@@ -108,8 +103,7 @@ public class Boss2Controller : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 2:
@@ -117,8 +111,7 @@ public class Boss2Controller : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
             }

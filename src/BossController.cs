@@ -62,9 +62,8 @@ public class BossController : MonoBehaviour {
         Data.vitality--;
         if (Data.isUpChao) {
             if (Data.isSpecialSkill) {
-                Image barSkill = HearBar.heartBar.vitalityBar;
                 // Assigns the value to itself, so the bar stays as it is.
-                barSkill.fillAmount = barSkill.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             } else {
                 switch (Panelshop.selectChar) {
                     case 0:
@@ -72,8 +71,7 @@ public class BossController : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 1:
@@ -81,8 +79,7 @@ public class BossController : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 2:
@@ -90,8 +87,7 @@ public class BossController : MonoBehaviour {
                             HearBar.heartBar.vitalityBar.fillAmount -= 0.05f;
                             Data.gameControl.ShowHitPanel();
                         } else {
-                            Image barSkill = HearBar.heartBar.vitalityBar;
-                            barSkill.fillAmount = barSkill.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                 }
@@ -103,8 +99,7 @@ public class BossController : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 1:
@@ -112,8 +107,7 @@ public class BossController : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 2:
@@ -121,8 +115,7 @@ public class BossController : MonoBehaviour {
                         HearBar.heartBar.vitalityBar.fillAmount -= 0.1f;
                         Data.gameControl.ShowHitPanel();
                     } else {
-                        Image barSkill = HearBar.heartBar.vitalityBar;
-                        barSkill.fillAmount = barSkill.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
             }
