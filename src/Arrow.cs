@@ -4,7 +4,7 @@ public class Arrow : MonoBehaviour {
 
     private float speedArrow;
     private Vector3 dir;
-    private float anger;
+    private float angle;
     private Quaternion rotation;
     private void Start() {
         // Registers itself globally, so the last arrow started is the one Data.arrowObj points at.
@@ -33,9 +33,9 @@ public class Arrow : MonoBehaviour {
                     break;
             }
             // Atan2 gives the angle of dir from the +x axis; dir (1, 1) gives 45 degrees.
-            anger = Mathf.Atan2(dir.y,dir.x) * Mathf.Rad2Deg;
+            angle = Mathf.Atan2(dir.y,dir.x) * Mathf.Rad2Deg;
             rotation = new Quaternion();
-            rotation.eulerAngles = new Vector3(0,0,anger);
+            rotation.eulerAngles = new Vector3(0,0,angle);
             transform.rotation = rotation;
             Data.isShootArrow = false;
         }

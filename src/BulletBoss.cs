@@ -9,7 +9,7 @@ public class BulletBoss : MonoBehaviour {
 	public CircleCollider2D boxBulletBoss;
 	
 	private Vector3 dir;
-	private float anger;
+	private float angle;
 	private Quaternion rotation;
 	
 	// Use this for initialization
@@ -55,9 +55,9 @@ public class BulletBoss : MonoBehaviour {
 					dir = Data.player3.transform.position - transform.position;
 					break;
 		}
-		anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg ;
+		angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg ;
 		rotation = new Quaternion();
-		rotation.eulerAngles = new Vector3(0, 0, anger);
+		rotation.eulerAngles = new Vector3(0, 0, angle);
 		transform.rotation = rotation;
 	}
 
@@ -77,11 +77,11 @@ public class BulletBoss : MonoBehaviour {
 					dir = Data.player3.transform.position - transform.position;
 					break;
 		}
-		anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg ;
+		angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg ;
 		rotation = new Quaternion();
 		// Adding 220 degrees turns the shot roughly away from the character, e.g. an aim of 0
 		// becomes 220.
-		rotation.eulerAngles = new Vector3(0, 0, anger + 220);
+		rotation.eulerAngles = new Vector3(0, 0, angle + 220);
 		transform.rotation = rotation;
 		speedBullet =100;
 		

@@ -8,7 +8,7 @@ public class ThrowEnController : MonoBehaviour {
 	public GameObject effectThrow;
 	public CircleCollider2D boxThrowEn;
 	Vector3 dir;
-	float anger;
+	float angle;
 	Quaternion rotation;
 	// Use this for initialization
 	void Start () {
@@ -59,9 +59,9 @@ public class ThrowEnController : MonoBehaviour {
 		}
 
 		// Atan2 gives -180..180 degrees; a hero up and to the left, dir (-3, 3), gives 135.
-		anger = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg;
+		angle = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg;
 		rotation = new Quaternion ();
-		rotation.eulerAngles = new Vector3 (0, 0, anger);
+		rotation.eulerAngles = new Vector3 (0, 0, angle);
 		this.transform.rotation = rotation;
 	}
 
@@ -84,11 +84,11 @@ public class ThrowEnController : MonoBehaviour {
 			
 				}
 		
-		anger = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg;
+		angle = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg;
 		rotation = new Quaternion ();
 		// 220 degrees from the hero direction turns it away, 40 degrees past straight back; it is
 		// removed after 1 s by DelayDestroy, or earlier once it crosses x ±9.
-		rotation.eulerAngles = new Vector3 (0, 0, anger + 220);
+		rotation.eulerAngles = new Vector3 (0, 0, angle + 220);
 		this.transform.rotation = rotation;
 		speedThrowEn = 100.0f;
 	}
