@@ -762,15 +762,15 @@ public class CharController2 : MonoBehaviour {
 		StartCoroutine(DelaySpeed());
 	}
 	public void CheckButtonFales() {
-		foreach (Button btnk in btnGame)
+		foreach (Button button in btnGame)
 		{
-			btnk.interactable = false;
+			button.interactable = false;
 		}
 	}
 	public void CheckButtonTrue() {
-		foreach (Button btnk in btnGame)
+		foreach (Button button in btnGame)
 		{
-			btnk.interactable = true;
+			button.interactable = true;
 		}
 	}
 	void OnTriggerEnter2D (Collider2D other)
@@ -787,8 +787,8 @@ public class CharController2 : MonoBehaviour {
 			Data.coin++;
 			Data.allCoin++;
 			}
-			ParticleSystem.EmissionModule emm = particleEm.emission;
-				emm.enabled = true;
+			ParticleSystem.EmissionModule emission = particleEm.emission;
+				emission.enabled = true;
 			StartCoroutine(DelayOffEmiss());
 			break;
 			
@@ -913,8 +913,8 @@ public class CharController2 : MonoBehaviour {
 	}
 	IEnumerator DelayOffEmiss() {
         yield return new WaitForSeconds(0.5f);
-			ParticleSystem.EmissionModule gm = particleEm.emission;
-				gm.enabled = false;
+			ParticleSystem.EmissionModule emission = particleEm.emission;
+				emission.enabled = false;
 	}
 	void AddHeart()
 	{

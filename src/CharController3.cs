@@ -57,7 +57,6 @@ public class CharController3 : MonoBehaviour {
 	private float timerDelayOffMagnet;
 	private Coroutine delayOffPoison, delayOffMagnet, delayOffShield;
 	public bool isRoll2;
-	private static Dictionary<string, int> qc;
 
 	// Use this for initialization
 	void Start () {
@@ -688,8 +687,8 @@ public class CharController3 : MonoBehaviour {
 				Data.coin++;
 				Data.allCoin++;
 			}
-			ParticleSystem.EmissionModule gm = particleEm.emission;
-			gm.enabled = true;
+			ParticleSystem.EmissionModule emission = particleEm.emission;
+			emission.enabled = true;
 			StartCoroutine (DelayOffEmiss ());
 			break;
 		case "throwEnemy":
@@ -790,8 +789,8 @@ public class CharController3 : MonoBehaviour {
 	IEnumerator DelayOffEmiss()
 	{
 		yield return new WaitForSeconds (0.5f);
-		ParticleSystem.EmissionModule gm = particleEm.emission;
-		gm.enabled = false;
+		ParticleSystem.EmissionModule emission = particleEm.emission;
+		emission.enabled = false;
 	}
 	void AddHeart()
 	{
