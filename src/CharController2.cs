@@ -13,7 +13,7 @@ public class CharController2 : MonoBehaviour {
 
 	public GameObject effExplosive;
 
-	private GameObject ghotShadow;
+	private GameObject ghostShadow;
 
 	public GameObject throwBullet;
 
@@ -413,14 +413,14 @@ public class CharController2 : MonoBehaviour {
 
 	public void Ghost()
     {
-        ghotShadow = new GameObject();
-        ghotShadow.transform.localScale = new Vector3(1f,1f,1f);
-        ghotShadow.transform.position = transform.position;
-        ghotShadow.transform.localRotation = transform.localRotation;
-        ghotShadow.AddComponent<SpriteRenderer>();
-        ghotShadow.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
-        ghotShadow.AddComponent<Ghost>();
-        ghotShadow.GetComponent<SpriteRenderer>().sortingOrder = 2;
+        ghostShadow = new GameObject();
+        ghostShadow.transform.localScale = new Vector3(1f,1f,1f);
+        ghostShadow.transform.position = transform.position;
+        ghostShadow.transform.localRotation = transform.localRotation;
+        ghostShadow.AddComponent<SpriteRenderer>();
+        ghostShadow.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
+        ghostShadow.AddComponent<Ghost>();
+        ghostShadow.GetComponent<SpriteRenderer>().sortingOrder = 2;
     }
 
 	public void Slash() {

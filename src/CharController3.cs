@@ -12,7 +12,7 @@ public class CharController3 : MonoBehaviour {
 	public GameObject throwChar3;
 	public ParticleSystem smokeEffect;
 	public ParticleSystem heartBuffEffect;
-	private GameObject ghotShadow;
+	private GameObject ghostShadow;
 	public GameObject throwBullet;
 	public GameObject throwChaoBullet;
 	private GameObject crrThrow;
@@ -318,14 +318,14 @@ public class CharController3 : MonoBehaviour {
 	{
 		// Builds a sprite-only copy of the current frame. The Ghost component on the copy handles
 		// everything after creation.
-		ghotShadow = new GameObject ();
-		ghotShadow.transform.localScale = new Vector3 (1f, 1f, 1f);
-		ghotShadow.transform.position = this.transform.position;
-		ghotShadow.transform.localRotation = this.transform.localRotation;
-		ghotShadow.AddComponent<SpriteRenderer> ();
-		ghotShadow.GetComponent<SpriteRenderer> ().sprite = this.GetComponent<SpriteRenderer> ().sprite;
-		ghotShadow.AddComponent<Ghost> ();
-		ghotShadow.GetComponent<SpriteRenderer> ().sortingOrder = 2;
+		ghostShadow = new GameObject ();
+		ghostShadow.transform.localScale = new Vector3 (1f, 1f, 1f);
+		ghostShadow.transform.position = this.transform.position;
+		ghostShadow.transform.localRotation = this.transform.localRotation;
+		ghostShadow.AddComponent<SpriteRenderer> ();
+		ghostShadow.GetComponent<SpriteRenderer> ().sprite = this.GetComponent<SpriteRenderer> ().sprite;
+		ghostShadow.AddComponent<Ghost> ();
+		ghostShadow.GetComponent<SpriteRenderer> ().sortingOrder = 2;
 	}
 	public void Slash()
 	{
