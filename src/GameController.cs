@@ -58,7 +58,7 @@ public class GameController : MonoBehaviour
 
     public GameObject specialKillAll;
 
-    private int numberRevial;
+    private int numberRevival;
     public bool isClickFreeVideo;
 
     private static GameController _gCtr;
@@ -93,7 +93,7 @@ public class GameController : MonoBehaviour
         isClickFreeVideo = false;
         // Clearing this lets OnApplicationPause pause the game again now that the ad is over.
         GoogleAdsControl.isCheckAds = false;
-        numberRevial++;
+        numberRevival++;
         ResetItem();
         PlayerPrefs.SetInt("AllCoin", Data.allCoin);
         txtAllCoinSvM.text = PlayerPrefs.GetInt("AllCoin").ToString();
@@ -413,10 +413,10 @@ public class GameController : MonoBehaviour
 
     public void ShowHitPanel()
     {
-        StartCoroutine(DelayHine());
+        StartCoroutine(DelayHide());
     }
 
-    IEnumerator DelayHine()
+    IEnumerator DelayHide()
     {
         yield return new WaitForSeconds(0f);
         hitPanel.SetActive(true);
@@ -433,13 +433,13 @@ public class GameController : MonoBehaviour
     {
         // The displayed costs match what ButtonSaveMe actually charges for each revive: 50, 300
         // and 500 coins.
-        switch (numberRevial)
+        switch (numberRevival)
         {
             case 0: txtCoinSaveMe.text = "50"; break;
             case 1: txtCoinSaveMe.text = "300"; break;
             case 2: txtCoinSaveMe.text = "500"; break;
         }
-        if (numberRevial < 3)
+        if (numberRevival < 3)
         {
             MenuManager.statusGame = 10;
             HineEffectGameover();
@@ -554,7 +554,7 @@ public class GameController : MonoBehaviour
     {
         GoogleAdsControl.Instance.HideBanner();
         ResetItem();
-        numberRevial++;
+        numberRevival++;
         // ButtonSaveMe has already taken the tier price before calling this method.
         PlayerPrefs.SetInt("AllCoin", Data.allCoin);
         txtAllCoinSvM.text = PlayerPrefs.GetInt("AllCoin").ToString();
@@ -594,7 +594,7 @@ public class GameController : MonoBehaviour
     {
         if (!isClickFreeVideo)
         {
-            switch (numberRevial)
+            switch (numberRevival)
             {
                 case 0:
                     if (Data.allCoin >= 50)

@@ -30,7 +30,7 @@ public class SessionTests
 
     /// <summary>Marks the revives as used up, so the next death ends the game at once.</summary>
     static void NoRevivesLeft() =>
-        typeof(GameController).GetField("numberRevial", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameController.gCtr, 3);
+        typeof(GameController).GetField("numberRevival", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameController.gCtr, 3);
 
     static bool Interactable(string button) => Play.Find<Button>(button).interactable;
 
