@@ -10,9 +10,9 @@ public class Boss2Controller : MonoBehaviour {
 
     private Vector3 target;
     private float timer = 0;
-    private float timerAtack = 0;
+    private float timerAttack = 0;
     private int sec;
-    private int ranAtack;
+    private int randomAttack;
 
     public Slider heathBar;
     public GameObject blackHoldIn;
@@ -198,7 +198,7 @@ public class Boss2Controller : MonoBehaviour {
         if (heathBar.value != 0) {
             // Cases 1 to 3 run one frame each and then fall back to 0 or wait for the bullet
             // coroutine.
-            switch (ranAtack) {
+            switch (randomAttack) {
                 case 0:
                     // Drifts back toward (6, 3) when it gets too far left.
                     if (transform.position.x <= 4) {
@@ -211,7 +211,7 @@ public class Boss2Controller : MonoBehaviour {
                     animBoss.state.SetAnimation(1, "summon", false);
                     StartCoroutine(DelayCallFox());
                     // Reset right away so the summon fires once per roll.
-                    ranAtack = 0;
+                    randomAttack = 0;
                     break;
                 case 2:
                     if (!Data.isSpecialSkill) {
@@ -219,12 +219,12 @@ public class Boss2Controller : MonoBehaviour {
                         animBoss.state.SetAnimation(1, "attack", false);
                         StartCoroutine(DelayBullet());
                     }
-                    ranAtack = 0;
+                    randomAttack = 0;
                     break;
                 case 3:
                     animBoss.skeleton.SetToSetupPose();
                     animBoss.state.SetAnimation(1, "reset", false);
-                    ranAtack = 0;
+                    randomAttack = 0;
                     break;
             }
         } else {
@@ -262,7 +262,7 @@ public class Boss2Controller : MonoBehaviour {
         yield return new WaitForSeconds(0.6f);
         crrBullet = Instantiate(bulletBoss, new Vector3(transform.position.x - 0.5f, transform.position.y - 1, transform.position.z), Quaternion.identity) as GameObject;
         // Sets state 3 after the shot, so the boss plays "reset" on the next frame.
-        ranAtack = 3;
+        randomAttack = 3;
     }
 
     /// <summary>
@@ -272,7 +272,7 @@ public class Boss2Controller : MonoBehaviour {
         yield return new WaitForSeconds(2.0f);
         // The int overload excludes the upper bound, so this picks 0, 1 or 2; 3 comes only from
         // DelayBullet.
-        ranAtack = UnityEngine.Random.Range(0, 3);
+        randomAttack = UnityEngine.Random.Range(0, 3);
         StartCoroutine(Moving());
     }
 

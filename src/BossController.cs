@@ -10,9 +10,9 @@ public class BossController : MonoBehaviour {
 
     private Vector3 target;
     private float timer = 0;
-    private float timerAtack = 0;
+    private float timerAttack = 0;
     private int sec;
-    private int ranAtack;
+    private int randomAttack;
 
     public Slider heathBar;
     public GameObject blackHoldIn;
@@ -203,7 +203,7 @@ public class BossController : MonoBehaviour {
         if (heathBar.value != 0) {
             // Roll 0 wanders, 1 dives at the hero until the linecast hits, 2 fires one bullet and
             // falls back to wandering.
-            switch (ranAtack) {
+            switch (randomAttack) {
                 case 0:
                     if (transform.position.x <= 4) {
                         transform.position = Vector3.Lerp(transform.position, new Vector3(6, 3, transform.position.z), 0.01f);
@@ -220,7 +220,7 @@ public class BossController : MonoBehaviour {
 						animBoss.state.SetAnimation(1, "attack2", false);
 						StartCoroutine(DelayRayCastCheck());
                         // The strike is started only once, since the state returns to wandering.
-                        ranAtack = 0;
+                        randomAttack = 0;
                     }
                     if (!Data.isSpecialSkill) {
                         switch (Panelshop.selectChar) {
@@ -247,7 +247,7 @@ public class BossController : MonoBehaviour {
                         animBoss.state.SetAnimation(1, "attack", false);
                         StartCoroutine(DelayBullet());
                     }
-                    ranAtack = 0;
+                    randomAttack = 0;
                     break;
             }
         } else {
@@ -288,7 +288,7 @@ public class BossController : MonoBehaviour {
     private IEnumerator Moving() {
         yield return new WaitForSeconds(2.0f);
         // The int overload excludes the upper bound, so this picks 0, 1 or 2.
-        ranAtack = UnityEngine.Random.Range(0, 3);
+        randomAttack = UnityEngine.Random.Range(0, 3);
         StartCoroutine(Moving());
     }
 
