@@ -10,13 +10,13 @@ public class ScollingBgr : MonoBehaviour {
 	int tagNum;
 	float pos=0f;
 
-	Renderer currentTrans;
+	Renderer currentRenderer;
 
 	public MeshRenderer me;
 	
 	bool isUpdate = false;
 	void Start () {
-		currentTrans = GetComponent<Renderer> ();
+		currentRenderer = GetComponent<Renderer> ();
 
 		MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
 		float modelWidth = meshRenderer.bounds.size.x;
@@ -164,7 +164,7 @@ public class ScollingBgr : MonoBehaviour {
 				pos--;
 			// Renderer.material gives this renderer its own material instance, so each layer's
 			// offset does not affect others sharing the asset.
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			break;
 
 		case 2:
@@ -173,14 +173,14 @@ public class ScollingBgr : MonoBehaviour {
 			if(pos >1)
 				pos--;
 			
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			break;
 
 		case 3:
 			pos += Data.speedPane;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			break;
 		
 		case 4:
@@ -188,7 +188,7 @@ public class ScollingBgr : MonoBehaviour {
 			pos += Data.speedBackGroundCoin;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 
 			break;
 		case 5:
@@ -197,41 +197,41 @@ public class ScollingBgr : MonoBehaviour {
 			if(pos >1)
 				pos--;
 			
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			break;
 		case 6:
 			pos += Data.speedBackGroundEnd2;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 		case 7:
 			pos += Data.speedBackGroundEnd2_1;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 		case 8:
 			pos += Data.speedBackGroundEnd3;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 		case 9:
 			pos += Data.speedBackGroundEnd3_1;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 		case 10:
 			pos += Data.speedBackGroundEnd3_2;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 
@@ -241,14 +241,14 @@ public class ScollingBgr : MonoBehaviour {
 			if(pos >1)
 				pos--;
 			
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			break;
 
 		case 12:
 			pos += Data.speedBackGroundEnd3_3;
 			if(pos >1)
 				pos--;
-			currentTrans.material.mainTextureOffset = new Vector2 (pos, 0);
+			currentRenderer.material.mainTextureOffset = new Vector2 (pos, 0);
 			
 			break;
 		}
