@@ -11,9 +11,6 @@ public class EnemyManager : MonoBehaviour
 	public float Timemax;
 	GameObject SpawnObject;
 	public GameObject[] SpawnObjects;
-	public EnemyManager()
-	{
-	}
 	// Use this for initialization
 	void Start () 
 	{
@@ -58,7 +55,7 @@ public class EnemyManager : MonoBehaviour
 			break;
 
 		}
-		GameObject v = Instantiate(SpawnObject, transform.position + new Vector3(6,5,0), Quaternion.identity) as GameObject;
+		Instantiate(SpawnObject, transform.position + new Vector3(6,5,0), Quaternion.identity);
 
 		// The float overload includes both ends, so on map 3 the next enemy comes 0.2 to 1 second
 		// later.
