@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Gameplay, enemy side: jobs J14-J19, with the rules beneath them.</summary>
+/// <summary>Gameplay, enemy side: enemies, kill streak, obstacles, damage, bosses and the next map, with the rules beneath them.</summary>
 public class EnemyTests
 {
     /// <summary>Hero 1 runs, nothing spawned but what the test puts there.</summary>
@@ -62,7 +62,7 @@ public class EnemyTests
         return condition();
     }
 
-    // J14
+    // Enemies
     [Fact]
     public void SwordsmenStrikeThrowersThrowWeaponsKillForScoreLeftoversLeaveOffScreen()
     {
@@ -164,7 +164,7 @@ public class EnemyTests
         Assert.True(Until(() => Data.killNumber > kills, 0.2));
     }
 
-    // J15
+    // Kill streak
     [Fact]
     public void KillsInQuickSuccessionAreNamedDoubleToLegendaryWithTheirSounds()
     {
@@ -195,7 +195,7 @@ public class EnemyTests
         Assert.Equal(name != "", Play.Lines.Contains("sound: DoubleKill"));
     }
 
-    // J16
+    // Obstacles
     [Fact]
     public void ASlashBreaksABarrierPoisonLocksTheSkillsAndTheHeroLandsOnARoof()
     {
@@ -264,7 +264,7 @@ public class EnemyTests
         Assert.Equal(-1.8f, hero.position.y, 1);
     }
 
-    // J17
+    // Damage
     [Fact]
     public void AStrikeTakesATenthOfTheBarAndFlashesTheHitPanel()
     {
@@ -337,7 +337,7 @@ public class EnemyTests
         return n;
     }
 
-    // J18
+    // Boss
     [Fact]
     public void AFullScoreBarBringsABossWeaponsWoundItItsDeathPaysAndOpensThePortal()
     {
@@ -451,7 +451,7 @@ public class EnemyTests
     static string CanvasState => Play.Find<Animator>("Canvas").currentState;
     static bool UiShown => Play.Active("ControlSkill") && Play.Active("ButtonPause") && Play.Active("scoreBar");
 
-    // J19
+    // Next map
     [Fact]
     public void ThePortalLeadsToTheNextMapWhoseCoinRoadEndsAtTheExitShowingTheUi()
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Gameplay, hero side: jobs J7-J13 and J24, with the rules beneath them.</summary>
+/// <summary>Gameplay, hero side: start and run, jump, slash, throw, transform, special, pickups and sound, with the rules beneath them.</summary>
 public class HeroTests
 {
     /// <summary>The game with that hero, nothing spawned but what the test puts there.</summary>
@@ -33,7 +33,7 @@ public class HeroTests
 
     static string State(Transform hero) => hero.GetComponent<Animator>().currentState;
 
-    // J7
+    // Start and run
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -85,7 +85,7 @@ public class HeroTests
         return top - ground;
     }
 
-    // J8
+    // Jump
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -112,7 +112,7 @@ public class HeroTests
         Assert.Equal(2, Play.Do("key space\nwait 0.2\nkey space").Count(l => l == "sound: Jump"));   // landing reset it
     }
 
-    // J9
+    // Slash
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -184,7 +184,7 @@ public class HeroTests
         Assert.InRange((before - Play.Fill("transFigreImage")) / perStep, 49.5f, 50.5f);   // 50 steps
     }
 
-    // J10
+    // Throw
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -220,7 +220,7 @@ public class HeroTests
         Assert.False(Play.Active("throwChar3"));
     }
 
-    // J11
+    // Transform
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -254,7 +254,7 @@ public class HeroTests
         Assert.Equal(0.85f, Play.Fill("vitalityBar"), 3);
     }
 
-    // J12
+    // Special
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -298,7 +298,7 @@ public class HeroTests
         Assert.Equal(starts ? 0.0005f : 1f, Time.timeScale);
     }
 
-    // J13
+    // Pickups
     [Theory]
     [InlineData(false, 1)]
     [InlineData(true, 2)]
@@ -413,7 +413,7 @@ public class HeroTests
         Assert.False(Data.player2.isCheckShield);
     }
 
-    // J24
+    // Sound
     [Theory]
     [InlineData(0, "key space", "Jump")]
     [InlineData(0, "key space\nwait 1", "Run")]

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Gameplay, session side: jobs J20-J23 (pause, revive, ad revive, game over), with the rules beneath them.</summary>
+/// <summary>Gameplay, session side: pause, revive, ad revive and game over, with the rules beneath them.</summary>
 public class SessionTests
 {
     /// <summary>The game with that hero, nothing spawned but what the test puts there.</summary>
@@ -104,7 +104,7 @@ public class SessionTests
         }
     }
 
-    // J20
+    // Pause
     [Fact]
     public void PauseByButtonEscapeHomeMenuKeyOrLeavingTheAppThenResumePlaysOn()
     {
@@ -207,7 +207,7 @@ public class SessionTests
         }
     }
 
-    // J21
+    // Revive
     [Fact]
     public void EmptyBarOffersARevivePayingRevivesAndPlayGoesOn()
     {
@@ -315,7 +315,7 @@ public class SessionTests
         Assert.True(Play.Active("panelGameOver"));
     }
 
-    // J22
+    // Ad revive
     [Fact]
     public void AdReviveSaysSoWithoutAConnectionAndWithOnePlaysTheAdAndRevives()
     {
@@ -351,7 +351,7 @@ public class SessionTests
         Assert.Equal("300", Play.Text("txtCoinSaveMe"));   // the second revive's price
     }
 
-    // J23
+    // Game over
     [Fact]
     public void GameOverShowsTheRunEachTimeWithAnAdAndAsksForARatingOnTheFifth()
     {
