@@ -659,7 +659,7 @@ public class CharController : MonoBehaviour
 			isClickHoachao = false;
 			// A near-zero wait that defers the restore by one more frame after isClickHoachao
 			// clears.
-			yield return new WaitForSeconds(1E-06f);
+			yield return new WaitForSeconds(0.000001f);
 			jump.enabled = true;
 			Time.timeScale = 1f;
 			Data.speedRoad = 0.003f;
